@@ -8,7 +8,7 @@ public class UIPlayData
 {
     public static string GetLevelScenePath()
     {
-        UILevel_Data ld = UILevelData.GetLevelById(EnemyData.Level);
+        DB_Level ld = UILevelData.GetLevelById(EnemyData.Level);
         return ld.ScenePath;
     }
 }

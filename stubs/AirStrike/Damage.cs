@@ -1,0 +1,5 @@
+// Stand-in for the weapon kit's Damage: the payload on bullets, shells and rockets. The targets
+// (EnemyAi, enemy, FlightOnHit) read it in their own OnTriggerEnter and destroy the projectile.
+public class Damage : DamageBase
+{
+}
