@@ -58,9 +58,12 @@ public class MoverMissile : MonoBehaviour
     }
 
     // Hits are the targets' work: they meet it in OnTriggerEnter (by its name) and destroy it or call Boom.
+    // later: battle issue: flares as decoys (an enemy missile turning to a player flare in
+    // ThermalInducedMissile.mThermalMissileListPlayer, a player missile to its target's flares in
+    // EnemyAi.mEnemyThermissile).
     protected virtual void FixedUpdate()
     {
-        if (mTarget != null)
+        if (mTarget != null && Vector3.Distance(mTarget.transform.position, transform.position) > 0.01f)
         {
             Quaternion look = Quaternion.LookRotation(mTarget.transform.position - transform.position);
             transform.rotation = Quaternion.Lerp(transform.rotation, look, TurnRate);
@@ -71,7 +74,8 @@ public class MoverMissile : MonoBehaviour
         if (mFlown >= LifeTime) Boom();
     }
 
-    protected virtual void OnDestroy()
+    // Also runs when the missile is destroyed (by Boom or by the target that it hit).
+    protected virtual void OnDisable()
     {
         Unlist();
     }

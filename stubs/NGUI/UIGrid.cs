@@ -31,9 +31,9 @@ public class UIGrid : MonoBehaviour
         {
             float z = t.localPosition.z;
             if (arrangement == Arrangement.Horizontal)
-                t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
+                t.localPosition = new Vector3(cellWidth * x, 0f - cellHeight * y, z);
             else
-                t.localPosition = new Vector3(cellWidth * y, -cellHeight * x, z);
+                t.localPosition = new Vector3(cellWidth * y, 0f - cellHeight * x, z);
             if (++x >= maxPerLine && maxPerLine > 0)
             {
                 x = 0;

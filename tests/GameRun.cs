@@ -1,0 +1,71 @@
+// Shared set-up for the tests: a fresh GAME_DATA_DIR, an empty engine, the game's statics as at
+// process start, and the player's ways of touching the game (load a scene, click, run frames).
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class GameRun
+{
+    public static string Fresh()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        Engine.Reset();
+        Engine.ThrowExceptions = true;
+        Debug.History.Clear();
+        Time.timeScale = 1;
+        MainLogic.m_first = true;
+        MainLogic.m_firstopen = true;
+        SetStatic(typeof(MainLogic), "m_start", false);
+        SetStatic(typeof(MainLogic), "m_start1", false);
+        return dir;
+    }
+
+    public static void SetStatic(Type type, string name, object value)
+    {
+        type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
+    }
+
+    /// <summary>Fresh data, then the player's start: Sence_Menu loaded and one frame run.</summary>
+    public static void Boot()
+    {
+        Fresh();
+        Load("Sence_Menu");
+    }
+
+    public static void Load(string scene)
+    {
+        Application.LoadLevel(scene);
+        Engine.Frame();
+    }
+
+    public static GameObject Find(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        Assert.True(go != null, "no active object at " + path);
+        return go;
+    }
+
+    public static void Click(string path)
+    {
+        Assert.True(UICamera.Click(Find(path)), "click ignored: " + path);
+        Engine.Frame();
+    }
+
+    public static void Key(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        Engine.Frame();
+        Input.SetKey(key, false);
+        Engine.Frame();
+    }
+
+    public static string Text(string path)
+    {
+        return Find(path).GetComponent<UILabel>().text;
+    }
+}
