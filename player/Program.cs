@@ -10,6 +10,8 @@ static class Program
     static int Main()
     {
         Application.LoadLevel("Sence_Menu");
+        // Two frames: the scene's Starts open the menu window, then the window's own Start runs.
+        Engine.Frame();
         Engine.Frame();
         string line;
         while (!Application.isQuitting && (line = Console.ReadLine()) != null)

@@ -258,6 +258,10 @@ public class UIShopData {
 	
 	public static Dictionary<int,DB_Plane> GetAllPlane()
 	{
+		if(m_PlaneList.Count==0)
+		{
+			InitPlaneList();
+		}
 		return m_PlaneList;
 	}
 	

@@ -14,6 +14,13 @@ public static class GameRun
     {
         string dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        Restart();
+        return dir;
+    }
+
+    /// <summary>As a new start of the game on the same data: empty engine, statics as at process start.</summary>
+    public static void Restart()
+    {
         Engine.Reset();
         Engine.ThrowExceptions = true;
         Debug.History.Clear();
@@ -22,7 +29,9 @@ public static class GameRun
         MainLogic.m_firstopen = true;
         SetStatic(typeof(MainLogic), "m_start", false);
         SetStatic(typeof(MainLogic), "m_start1", false);
-        return dir;
+        SetStatic(typeof(AudioManager), "m_AudioManager", null);
+        SetStatic(typeof(UIShopData), "m_PlaneList", new System.Collections.Generic.Dictionary<int, DB_Plane>());
+        EnemyData.Level = 0;
     }
 
     public static void SetStatic(Type type, string name, object value)

@@ -13,6 +13,9 @@ public class WeaponLauncher : MonoBehaviour
     public int AmmoMax = 0;
     // Seconds to refill an empty magazine.
     public float ReloadTime = 3f;
+    // Message sent up the launcher's parents after each shot (e.g. "AddBullet", the owner's gun
+    // heat); empty sends none.
+    public string ShotMessage = "";
 
     int mAmmo = -1;
     float mNextFire;
@@ -52,6 +55,8 @@ public class WeaponLauncher : MonoBehaviour
             mAmmo--;
             if (mAmmo == 0) mEmptySince = Time.time;
         }
+        if (!string.IsNullOrEmpty(ShotMessage))
+            for (Transform t = transform; t != null; t = t.parent) t.gameObject.SendMessage(ShotMessage);
         return shot;
     }
 

@@ -22,7 +22,8 @@ public class UICamera : MonoBehaviour
         }
     }
 
-    // Sends OnClick to the object. False (nothing sent) when it is inactive or its collider is off.
+    // Sends OnClick to the object. False (nothing sent) when it is inactive, its collider is off,
+    // or a widget drawn over it takes the touch.
     public static bool Click(GameObject go)
     {
         if (!Accepts(go)) return false;
@@ -42,6 +43,23 @@ public class UICamera : MonoBehaviour
     {
         if (go == null || !go.activeInHierarchy) return false;
         Collider c = go.GetComponent<Collider>();
-        return c == null || c.enabled;
+        return (c == null || c.enabled) && !Covered(go);
+    }
+
+    // NGUI gives a touch to the top-most widget collider under it: an active sibling with an
+    // enabled collider over the object's position and a higher UIWidget depth takes the touch.
+    static bool Covered(GameObject go)
+    {
+        UIWidget w = go.GetComponent<UIWidget>();
+        int depth = w != null ? w.depth : 0;
+        if (go.transform.parent == null) return false;
+        foreach (Transform t in go.transform.parent)
+        {
+            if (t == go.transform || !t.gameObject.activeSelf) continue;
+            Collider c = t.GetComponent<Collider>();
+            UIWidget cw = t.GetComponent<UIWidget>();
+            if (c != null && c.enabled && cw != null && cw.depth > depth && c.bounds.Contains(go.transform.position)) return true;
+        }
+        return false;
     }
 }

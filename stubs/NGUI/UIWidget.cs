@@ -7,6 +7,10 @@ public class UIWidget : UIRect
     int mWidth = 100;
     int mHeight = 100;
 
+    // Drawing order: a widget of higher depth is drawn over, and takes touches from, the ones
+    // below it (see UICamera).
+    public int depth;
+
     // alpha is color.a, so setting the colour sets the alpha too.
     public Color color
     {
