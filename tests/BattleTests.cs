@@ -19,6 +19,7 @@ public class BattleTests
         UILevelData.Init();
         EnemyData.Level = level;
         GameRun.Load("Classic");
+        Engine.Frame();
     }
 
     [Fact]
