@@ -246,6 +246,7 @@ public class Move : MonoBehaviour
         m_effectmanager = transform.FindChild("WW2/" + _plane.PlaneName).GetComponent<PlaneEffectManager>();
         // Example: BulletRestore 30 gives 0.5.
         mbulletResetRate = _plane.BulletRestore / 60f;
+        GetPlaneLevelUp();
     }
     #region PlaneLevelUp
     private void GetPlaneLevelUp()

@@ -101,12 +101,12 @@ public class LevelTests
     }
 
     [Theory]
-    [InlineData("001", 1, "Classic")]
+    [InlineData("Levels/Panel/Grid/001", 1, "Classic")]
     [InlineData("999", 999, "Wizard")]
     public void StartingALevelShowsTipAndLoadingThenLoadsItsScene(string item, int level, string scene)
     {
-        OpenLevels((999, 0));
-        GameRun.Click(Grid + "/" + item + "/Button");
+        OpenLevels();
+        GameRun.Click(Win + "/" + item + "/Button");
         Assert.Equal(level, EnemyData.Level);
         Engine.Run(1.02f);
         Assert.StartsWith("Tip:Technology update", GameRun.Text(Win + "/Loading/Tip"));

@@ -261,7 +261,7 @@ INSERT INTO Ship (ShipId, ShipName, Num, PaoSpeed, PaoKouNum, Armor, ArmorLevel,
 (4, 'Carrier', 4, 4.0, 4, 3000, 0, 70, 0, 40, 0, 3.0, 0, 200, 12, 0, 0, 0, 0, 0, 'Prefab/EnemyShip/Carrier', 'Prefab/EnemyShip/Carrier');
 
 -- Levels 1-80: LevelId = stage 1-4, LevelIndex = 1-20 within it. Level 999 is the tutorial
--- (Wizard scene), listed in stage 1. Plane1..Plane10 = enemy health/damage factor of the level
+-- (Wizard scene), in no stage: the level window's own tutorial button starts it. Plane1..Plane10 = enemy health/damage factor of the level
 -- when flying that plane. Finish stays 0: progress lives in PlayerPrefs.
 INSERT INTO Level (Id, LevelId, LevelIndex, Finish, BossFlag, RewardMoney, ReplayMoney, ScenePath, Plane1, Plane2, Plane3, Plane4, Plane5, Plane6, Plane7, Plane8, Plane9, Plane10) VALUES
 (1, 1, 1, 0, 0, 500, 100, 'Prefab/Scene/Scene1', 1.0, 1.05, 1.1, 1.15, 1.2, 1.25, 1.3, 1.35, 1.4, 1.45),
@@ -344,7 +344,7 @@ INSERT INTO Level (Id, LevelId, LevelIndex, Finish, BossFlag, RewardMoney, Repla
 (78, 4, 18, 0, 0, 4350, 870, 'Prefab/Scene/Scene4', 1.19, 1.25, 1.31, 1.37, 1.43, 1.49, 1.55, 1.61, 1.67, 1.73),
 (79, 4, 19, 0, 0, 4400, 880, 'Prefab/Scene/Scene4', 1.2, 1.26, 1.32, 1.38, 1.44, 1.5, 1.56, 1.62, 1.68, 1.74),
 (80, 4, 20, 0, 2, 5450, 1090, 'Prefab/Scene/Scene4', 1.2, 1.26, 1.32, 1.38, 1.44, 1.5, 1.56, 1.62, 1.68, 1.74),
-(999, 1, 0, 0, 0, 500, 100, 'Prefab/Scene/Scene1', 1.0, 1.0, 1.0, 1.0, 1.0, 1.0, 1.0, 1.0, 1.0, 1.0);
+(999, 0, 0, 0, 0, 500, 100, 'Prefab/Scene/Scene1', 1.0, 1.0, 1.0, 1.0, 1.0, 1.0, 1.0, 1.0, 1.0, 1.0);
 
 -- Enemy waves: Day = level Id; Id = Day*10 + wave number (waves run in Id order).
 -- RefreshRule = "planeId,percent,..." of RefreshCount enemies (each share a whole number);
