@@ -214,6 +214,9 @@ public class BattleDebug
         for (int i = 0; i < 10; i++) { Engine.Frame(); Input.SetTouch(new Vector2(200, 300)); o.WriteLine(rig.eulerAngles + " yaw=" + m.yaw + " touch=" + m.m_Touch); }
         Engine.Run(3.5f);
         foreach (var e in NewEnemy.m_EnemyList) o.WriteLine(e.name + " " + e.transform.position + " vis=" + NewEnemy.mEnemyListVisible.Contains(e) + " inv=" + NewEnemy.mEnemyListInvisible.Contains(e) + " vp=" + Camera.main.WorldToViewportPoint(e.transform.position));
+        Input.ClearTouch(); PlayerPrefs.SetInt("SpeedLevel", 2); GameRun.Load("Classic"); Engine.Frame(); GameRun.Click("UI Root/Camera/UI/UIPauseWindow(Clone)/ReadyGo"); Engine.Run(3.5f);
+        o.WriteLine("day " + NewEnemy.m_daycount + " kids " + GameObject.Find("enemy").transform.childCount + " ts " + Time.timeScale + " t " + Time.time + " level " + EnemyData.Level);
+        foreach (var e in NewEnemy.m_EnemyList) o.WriteLine(e.name + " " + e.transform.position + " vis=" + NewEnemy.mEnemyListVisible.Contains(e) + " inv=" + NewEnemy.mEnemyListInvisible.Contains(e) + " vp=" + Camera.main.WorldToViewportPoint(e.transform.position));
         o.WriteLine("target " + ShowDirectionArrow.mTargetArrow + " cam " + Camera.main.name + " " + Camera.main.transform.eulerAngles + " " + Camera.main.transform.position + " arrow " + GameObject.Find("Canvas/DirectionArrow"));
     }
 }
