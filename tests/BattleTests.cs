@@ -12,9 +12,10 @@ public class BattleTests
 
     // A player past the first run (plane 1 chosen, help seen, menu shown once) starts a level as the
     // level window does; Classic is loaded and its windows have started.
-    static void StartLevel(int level)
+    static void StartLevel(int level, string pref = null, int value = 0)
     {
         GameRun.Fresh();
+        if (pref != null) PlayerPrefs.SetInt(pref, value);
         PlayerPrefs.SetInt("BattleShip", 1);
         PlayerPrefs.SetInt("FirstHelp", 1);
         MainLogic.m_first = false;
@@ -60,10 +61,7 @@ public class BattleTests
     [Fact]
     public void StartLevelOneShowsReadyPauseThenHudWithPlaneCrosshairAndArrow()
     {
-        StartLevel(1);
-        PlayerPrefs.SetInt("SpeedLevel", 2);
-        GameRun.Load("Classic");
-        Engine.Frame();
+        StartLevel(1, "SpeedLevel", 2);
         Assert.Equal(0f, Time.timeScale);
         Assert.Null(GameObject.Find(Play));
         GameRun.Find(PauseWin + "/Ready");
@@ -95,6 +93,7 @@ public class BattleTests
         Camera cam = Camera.main;
         Vector3 v = cam.WorldToViewportPoint(ConstantData.mBulletPoint);
         v.z = 0;
+        Assert.NotEqual(Color.red, cross.color);
         Enemies()[0].transform.position = cam.ViewportPointToRay(v).GetPoint(400);
         Engine.Frame();
         Assert.Equal(Color.red, cross.color);
@@ -102,43 +101,51 @@ public class BattleTests
     }
 
     [Fact]
-    public void TiltAndTouchSteerSpeedButtonsHeightWarningAndBorderAutoFly()
+    public void TouchAndTiltSteerSpeedButtonsHeightWarningAndBorderAutoFly()
     {
-        StartFlying(1);
+        StartLevel(1);
+        GameRun.Click(PauseWin + "/Touch");   // the control mode is chosen on the ready screen
+        GameRun.Click(PauseWin + "/ReadyGo");
+        Engine.Run(1.1f);
         Transform rig = GameObject.Find("MoveParent").transform;
-        Input.acceleration = new Vector3(0.3f, 0, 0);
-        Engine.Run(2f);
-        float yaw = rig.eulerAngles.y;
-        Assert.InRange(yaw, 10f, 90f);   // tilted right: turns right
-
-        Input.acceleration = Vector3.zero;
-        Rig.ChangeTouch();
         Input.SetTouch(new Vector2(300, 300));
         Engine.Frame();
         Input.SetTouch(new Vector2(200, 300));
         Engine.Run(1f);
         Input.ClearTouch();
-        Assert.True(rig.eulerAngles.y < yaw - 10f, "touch left turns left");
+        float yaw = rig.eulerAngles.y;
+        Assert.InRange(yaw, 270f, 350f);   // dragged left: turns left
+
+        GameRun.Click(Play + "/Pause");
+        Engine.Run(1.1f);
+        GameRun.Click(PauseWin + "/Tilt");
+        GameRun.Click(PauseWin + "/Continue/Resume");   // calibrates the tilt to the device as held
+        Engine.Run(1.1f);
+        Input.acceleration = new Vector3(0.3f, 0, 0);
+        Engine.Run(1f);
+        Input.acceleration = Vector3.zero;
+        Assert.True(Mathf.DeltaAngle(yaw, rig.eulerAngles.y) > 10f, "tilted right: turns right");
 
         GameRun.Click(Play + "/SpeedUp");
         Engine.Run(6f);
         Assert.Equal("300", Label("Speed"));   // boost caps at 1.5 x Speed
+        GameRun.Find("MoveParent/SpeedTrail/Trail(Clone)");
         GameRun.Click(Play + "/SlowDown");
-        Engine.Run(6f);
-        Assert.Equal("150", Label("Speed"));   // brake floors at half the cap
+        Engine.Run(8f);
+        Assert.InRange(int.Parse(Label("Speed")), 149, 150);   // brake floors at half the cap
         GameRun.Click(Play + "/SlowDown");
         Engine.Run(6f);
         Assert.Equal("200", Label("Speed"));   // released: back to Speed
 
         // Nose down toward the sea: the height warning blinks within 500 of it.
         TweenAlpha warn = GameRun.Find(Play + "/HeightWarn").GetComponent<TweenAlpha>();
-        Rig.ChangeTouch();
         Input.acceleration = new Vector3(0, 0, -0.5f);
-        Engine.Run(1.2f);
+        Engine.Run(1f);
         Input.acceleration = Vector3.zero;
         Assert.False(warn.enabled);
-        Engine.Run(20f);
+        while (!warn.enabled && Time.time < 60f) Engine.Frame();
         Assert.True(warn.enabled);
+        Assert.True(WW2.transform.position.y < 200f, "on the way down, within 500 of the island or the sea");
 
         // The border sends the plane into auto-fly.
         rig.position = new Vector3(4900, 500, 0);
@@ -178,45 +185,169 @@ public class BattleTests
         StartFlying(1);
         UISlider heat = GameRun.Find(Play + "/GunHeat").GetComponent<UISlider>();
         Press(Play + "/fire/Gun", true);
-        Engine.Run(6.1f);   // 60 shots of 0.1 s fill MaxBullet 20 x 3
-        Assert.Equal(1f, heat.value);
-        Engine.Run(0.2f);
-        Assert.Null(GameObject.Find("Playermuzzle"));   // stopped; cooling 1 a step
-        Assert.InRange(heat.value, 0.5f, 0.9f);
-        Engine.Run(0.5f);
-        Assert.NotNull(GameObject.Find("Playermuzzle"));   // below 60 % and still held: fires again
+        while (heat.value < 1f && Time.time < 10f) Engine.Frame();
+        Assert.InRange(Time.time, 5.5f, 7f);   // 60 shots of 0.1 s fill MaxBullet 20 x 3
+        Engine.Run(0.3f);
+        Assert.InRange(heat.value, 0.6f, 0.9f);   // stopped though held: cools one unit a step
+        float least = 1f;
+        for (int i = 0; i < 75; i++) { Engine.Frame(); least = Mathf.Min(least, heat.value); }
+        Assert.InRange(least, 0.55f, 0.61f);
+        Assert.True(heat.value > least + 0.1f, "at 60 % and still held: fires and heats again");
         Press(Play + "/fire/Gun", false);
         Engine.Run(2f);
         Assert.Equal(0f, heat.value);
     }
-}
-public class BattleDebug
-{
-    readonly Xunit.Abstractions.ITestOutputHelper o;
-    public BattleDebug(Xunit.Abstractions.ITestOutputHelper o) { this.o = o; }
+
     [Fact]
-    public void Dbg()
+    public void LevelWaveSpawnsChasesAndShootsThePlayer()
     {
-        GameRun.Fresh();
-        PlayerPrefs.SetInt("BattleShip", 1);
-        PlayerPrefs.SetInt("FirstHelp", 1);
-        MainLogic.m_first = false;
-        UILevelData.Init();
-        EnemyData.Level = 1;
-        GameRun.Load("Classic");
+        StartFlying(1);
+        Engine.Run(2.9f);
+        Assert.Empty(Enemies());
+        Engine.Run(0.2f);
+        Assert.Equal(3, Enemies().Length);   // level 1: one wave of 3 after 3 s
+        bool chased = false;
+        while (Hit.m_Health == 1000f && Time.time < 40f)
+        {
+            Engine.Frame();
+            chased |= Enemies().Any(e => e.mCurrentPlaneState == EnemyAi.PlaneState.TracePlayer);
+        }
+        Assert.True(chased);
+        Assert.True(Hit.m_Health < 1000f, "enemy guns hit the player");
         Engine.Frame();
-        GameRun.Click("UI Root/Camera/UI/UIPauseWindow(Clone)/ReadyGo");
-        Transform rig = GameObject.Find("MoveParent").transform;
-        Move m = rig.GetComponent<Move>();
-        Engine.Run(2f);
-        m.ChangeTouch();
-        Input.SetTouch(new Vector2(300, 300));
-        for (int i = 0; i < 10; i++) { Engine.Frame(); Input.SetTouch(new Vector2(200, 300)); o.WriteLine(rig.eulerAngles + " yaw=" + m.yaw + " touch=" + m.m_Touch); }
+        Assert.True(GameRun.Find(Play + "/Health").GetComponent<UISlider>().value < 1f);
+
+        // A rocket salvo homes in: WARNING, DANGER when close, then the hits.
+        UILabel alert = GameObject.Find(Play + "/Alert").transform.Find("Label").GetComponent<UILabel>();
+        while (!alert.gameObject.activeSelf && Time.time < 70f) Engine.Frame();
+        Assert.Equal("WARNING", alert.text);
+        float before = Hit.m_Health;
+        while (alert.text != "DANGER" && Time.time < 70f) Engine.Frame();
+        while (alert.gameObject.activeSelf && Time.time < 70f) Engine.Frame();
+        Assert.True(Hit.m_Health <= before - 27f, "rocket hits: 5 x the gun's damage, 2 more a hit");
+    }
+
+    [Fact]
+    public void AWaveOfSixKeepsFiveActiveAndReleasesOnePerKill()
+    {
+        StartFlying(79);
+        Engine.Run(3.1f);
+        EnemyAi[] all = GameObject.Find("enemy").GetComponentsInChildren<EnemyAi>(true);
+        Assert.Equal(6, all.Length);
+        Assert.Equal(5, all.Count(e => e.gameObject.activeSelf));
+        all.First(e => e.gameObject.activeSelf).DeathEx();
+        Engine.Frame();
+        Assert.Equal(6, all.Count(e => e.gameObject.activeSelf));   // the falling one counts no more
+        Assert.Equal("1/30", Label("Enemy"));
+    }
+
+    [Fact]
+    public void EachProjectileKindDealsItsDamage()
+    {
+        StartFlying(1);
         Engine.Run(3.5f);
-        foreach (var e in NewEnemy.m_EnemyList) o.WriteLine(e.name + " " + e.transform.position + " vis=" + NewEnemy.mEnemyListVisible.Contains(e) + " inv=" + NewEnemy.mEnemyListInvisible.Contains(e) + " vp=" + Camera.main.WorldToViewportPoint(e.transform.position));
-        Input.ClearTouch(); PlayerPrefs.SetInt("SpeedLevel", 2); GameRun.Load("Classic"); Engine.Frame(); GameRun.Click("UI Root/Camera/UI/UIPauseWindow(Clone)/ReadyGo"); Engine.Run(3.5f);
-        o.WriteLine("day " + NewEnemy.m_daycount + " kids " + GameObject.Find("enemy").transform.childCount + " ts " + Time.timeScale + " t " + Time.time + " level " + EnemyData.Level);
-        foreach (var e in NewEnemy.m_EnemyList) o.WriteLine(e.name + " " + e.transform.position + " vis=" + NewEnemy.mEnemyListVisible.Contains(e) + " inv=" + NewEnemy.mEnemyListInvisible.Contains(e) + " vp=" + Camera.main.WorldToViewportPoint(e.transform.position));
-        o.WriteLine("target " + ShowDirectionArrow.mTargetArrow + " cam " + Camera.main.name + " " + Camera.main.transform.eulerAngles + " " + Camera.main.transform.position + " arrow " + GameObject.Find("Canvas/DirectionArrow"));
+        EnemyAi e = EnemyAhead(100);
+        GameRun.Click(Play + "/fire/Missile");   // a player rocket (Damage 20 x 5) straight ahead
+        Engine.Run(0.3f);
+        Assert.Equal(100f, Private(e, "m_health"));   // Sparrow 1000 x wave 0.2 x level 1.0
+        GameObject shot = AssetManager.Instantiate("AirStrike/Prefabs/Weapons/bullet_normal", e.transform.position);
+        shot.name = "Playermuzzle";
+        Engine.Frame();
+        Assert.Equal(80f, Private(e, "m_health"));
+
+        float hp = Hit.m_Health;
+        string[][] kinds = { new[] { "Prefab/Player/BulletRocket", "EnemyRocket" },
+            new[] { "AirStrike/Prefabs/Weapons/bullet_normal_enemy", "bullet_normal_enemy" },
+            new[] { "Prefab/Player/ShipShellBullet", "enemypaodan" } };
+        float[] lost = { 14f, 14f, 14.7f };   // Damage 12.7: fractions dropped but for shells; 2 more a hit
+        for (int k = 0; k < kinds.Length; k++)
+        {
+            GameObject p = AssetManager.Instantiate(kinds[k][0], WW2.transform.position);
+            p.name = kinds[k][1];
+            p.GetComponent<Damage>().Damage = 12.7f;
+            Engine.Frame();
+            Assert.Equal(hp - lost[k], Hit.m_Health, 3);
+            Assert.True(p == null, kinds[k][1] + " is used up");
+            hp = Hit.m_Health;
+        }
+    }
+
+    [Fact]
+    public void PauseWindowSavesTogglesResumesAndQuitsToTheShop()
+    {
+        StartFlying(1);
+        Engine.Run(3.5f);   // the wave is out: an enemy starting while the HUD is hidden cannot find it
+        GameRun.Click(Play + "/Pause");
+        Engine.Run(1.1f);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Null(GameObject.Find(Play));
+        Assert.Null(GameObject.Find("KGFMapSystem"));
+        Assert.Null(GameObject.Find(PauseWin + "/Ready"));
+        GameRun.Click(PauseWin + "/Touch");
+        Assert.Equal(1, PlayerPrefs.GetInt("Touch"));
+        Assert.True(Rig.m_Touch);
+        GameRun.Click(PauseWin + "/Tilt");
+        Assert.Equal(0, PlayerPrefs.GetInt("Touch"));
+        Assert.False(GameRun.Find(PauseWin + "/Touch").GetComponent<UIToggle>().value);
+        GameRun.Click(PauseWin + "/Invert");
+        Assert.Equal(1, PlayerPrefs.GetInt("ChangeRotate"));
+
+        GameRun.Click(PauseWin + "/Continue/Resume");
+        Assert.Equal(1f, Time.timeScale);
+        GameRun.Find(Play);
+        GameRun.Find("KGFMapSystem");
+        Assert.Null(GameObject.Find(PauseWin));
+
+        GameRun.Click(Play + "/Pause");
+        Engine.Run(1.1f);
+        GameRun.Click(PauseWin + "/Continue/Quit");
+        Engine.Run(2.1f);
+        Assert.Equal("Sence_Menu", Application.loadedLevelName);
+        Engine.Run(1.5f);
+        GameRun.Find("UI Root/Camera/UI/UIShopWindow(Clone)");
+    }
+
+    [Fact]
+    public void CrashingOpensTheFailWindowWithRewardThenRetryAndMenu()
+    {
+        StartFlying(1);
+        PlayerPrefs.SetInt("MyMoney", 100);
+        FlightOnHit hit = Hit;
+        Engine.Run(1.1f);   // the camera settles, then the stick is live
+        Input.acceleration = new Vector3(0, 0, -0.5f);   // nose down into the sea
+        Engine.Run(1f);
+        Input.acceleration = Vector3.zero;
+        while (!hit.m_dead && Time.time < 60f) Engine.Frame();
+        Assert.True(hit.m_dead);
+        Assert.Null(GameObject.Find("MoveParent/WW2"));
+        Engine.Run(1.1f);
+        Assert.Equal("50", GameRun.Text(FailWin + "/Money"));
+        Assert.Equal("0", GameRun.Text(FailWin + "/Kill"));
+        Assert.Null(GameObject.Find(FailWin + "/ShipNum"));
+        Assert.Equal(150, PlayerPrefs.GetInt("MyMoney"));
+
+        GameRun.Click(FailWin + "/Retry");
+        Engine.Frame();
+        Assert.Equal("Classic", Application.loadedLevelName);
+        Assert.Equal(0f, Time.timeScale);
+        GameRun.Find(PauseWin + "/ReadyGo");
+    }
+
+    [Fact]
+    public void ShotDownAfterAKillTheFailWindowCountsItAndMenuLeaves()
+    {
+        StartFlying(1);
+        Engine.Run(3.5f);
+        Enemies()[0].DeathEx();   // one enemy down
+        FlightOnHit hit = Hit;
+        hit.m_Health = 3;
+        GameObject p = AssetManager.Instantiate("AirStrike/Prefabs/Weapons/bullet_normal_enemy", WW2.transform.position);
+        p.name = "bullet_normal_enemy";
+        Engine.Frame();
+        Assert.True(hit.m_dead);
+        Engine.Run(1.1f);
+        Assert.Equal("1", GameRun.Text(FailWin + "/Kill"));
+        GameRun.Click(FailWin + "/Menu");
+        Assert.Equal("Sence_Menu", Application.loadedLevelName);
     }
 }

@@ -109,15 +109,26 @@ namespace UnityEngine
 
         internal override void ResetForClone() { m_visible = false; m_ownMaterial = false; }
 
+        static bool StartPending(GameObject go)
+        {
+            foreach (Component c in go.m_comps)
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && mb.m_awoken && !mb.m_started && mb.enabled) return true;
+            }
+            return false;
+        }
+
         // OnBecameVisible/OnBecameInvisible: the object's position inside Camera.main's view
-        // (viewport x, y in 0..1 and z > 0), tracked per renderer.
+        // (viewport x, y in 0..1 and z > 0), tracked per renderer. An object is first drawn once
+        // its scripts have started, so a renderer waits for the pending Starts of its object.
         internal static void UpdateVisibility()
         {
             if (Engine.s_renderers.Count == 0) return;
             Camera cam = Camera.main;
             foreach (Renderer r in Engine.s_renderers.ToArray())
             {
-                if (r.m_destroyed) continue;
+                if (r.m_destroyed || StartPending(r.m_go)) continue;
                 bool now = false;
                 if (cam != null && r.m_enabled && r.m_go.Live)
                 {
