@@ -92,6 +92,12 @@ static class Program
         if (sprite != null) s.AppendFormat(CultureInfo.InvariantCulture, "  sprite={0} alpha={1:0.##} fill={2:0.##}", sprite.spriteName, sprite.alpha, sprite.fillAmount);
         if (slider != null) s.AppendFormat(CultureInfo.InvariantCulture, "  value={0:0.###}", slider.value);
         if (toggle != null) s.Append("  on=").Append(toggle.value);
+        UnityEngine.UI.Text text = go.GetComponent<UnityEngine.UI.Text>();
+        UnityEngine.UI.Image image = go.GetComponent<UnityEngine.UI.Image>();
+        AudioSource audio = go.GetComponent<AudioSource>();
+        if (text != null) s.Append("  text=\"").Append(text.text).Append('"');
+        if (image != null) s.AppendFormat(CultureInfo.InvariantCulture, "  image={0} alpha={1:0.##}", image.sprite != null ? image.sprite.name : "-", image.color.a);
+        if (audio != null && audio.isPlaying) s.Append("  sound=").Append(audio.clip.name);
         if (!path.StartsWith("UI Root"))
         {
             Vector3 p = t.position;

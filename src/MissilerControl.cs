@@ -56,7 +56,7 @@ public class MissilerControl : MonoBehaviour
 	// Use this for initialization
 	void Start () {
         // The player is found by scene path. Enemy missiles home on this object.
-        mPlayer = GameObject.Find("MoveParent/WW2/");
+        mPlayer = GameObject.Find("MoveParent/WW2");
         Init();
 	}
 

@@ -31,10 +31,11 @@ public class UICamera : MonoBehaviour
         return true;
     }
 
-    // Sends OnPress(pressed) to the object; same rule as Click.
+    // Sends OnPress(pressed) to the object; same rule as Click, but the release goes to the pressed
+    // object while it is active even if its collider went off or a widget now covers it.
     public static bool Press(GameObject go, bool pressed)
     {
-        if (!Accepts(go)) return false;
+        if (pressed ? !Accepts(go) : go == null || !go.activeInHierarchy) return false;
         go.SendMessage("OnPress", pressed);
         return true;
     }
