@@ -90,6 +90,7 @@ static class Program
         UIToggle toggle = go.GetComponent<UIToggle>();
         if (label != null) s.Append("  text=\"").Append(label.text).Append('"');
         if (sprite != null) s.AppendFormat(CultureInfo.InvariantCulture, "  sprite={0} alpha={1:0.##} fill={2:0.##}", sprite.spriteName, sprite.alpha, sprite.fillAmount);
+        if (sprite != null && (sprite.color.r != 1 || sprite.color.g != 1 || sprite.color.b != 1)) s.AppendFormat(CultureInfo.InvariantCulture, "  color=({0:0.##},{1:0.##},{2:0.##})", sprite.color.r, sprite.color.g, sprite.color.b);
         if (slider != null) s.AppendFormat(CultureInfo.InvariantCulture, "  value={0:0.###}", slider.value);
         if (toggle != null) s.Append("  on=").Append(toggle.value);
         UnityEngine.UI.Text text = go.GetComponent<UnityEngine.UI.Text>();
