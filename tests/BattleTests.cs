@@ -14,13 +14,8 @@ public class BattleTests
     // level window does; Classic is loaded and its windows have started.
     static void StartLevel(int level, string pref = null, int value = 0)
     {
-        GameRun.Fresh();
+        GameRun.ReadyFor(level);
         if (pref != null) PlayerPrefs.SetInt(pref, value);
-        PlayerPrefs.SetInt("BattleShip", 1);
-        PlayerPrefs.SetInt("FirstHelp", 1);
-        MainLogic.m_first = false;
-        UILevelData.Init();
-        EnemyData.Level = level;
         GameRun.Load("Classic");
         Engine.Frame();
     }

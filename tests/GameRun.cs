@@ -46,6 +46,20 @@ public static class GameRun
         Load("Sence_Menu");
     }
 
+    /// <summary>
+    /// Fresh data for a player past the first run (plane 1 chosen, help seen, menu shown once)
+    /// who starts `level` as the level window does; the battle scene is loaded next.
+    /// </summary>
+    public static void ReadyFor(int level)
+    {
+        Fresh();
+        PlayerPrefs.SetInt("BattleShip", 1);
+        PlayerPrefs.SetInt("FirstHelp", 1);
+        MainLogic.m_first = false;
+        UILevelData.Init();
+        EnemyData.Level = level;
+    }
+
     public static void Load(string scene)
     {
         Application.LoadLevel(scene);

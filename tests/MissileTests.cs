@@ -14,12 +14,7 @@ public class MissileTests
     // ready pause of the level.
     static void StartFlying(int level)
     {
-        GameRun.Fresh();
-        PlayerPrefs.SetInt("BattleShip", 1);
-        PlayerPrefs.SetInt("FirstHelp", 1);
-        MainLogic.m_first = false;
-        UILevelData.Init();
-        EnemyData.Level = level;
+        GameRun.ReadyFor(level);
         GameRun.Load("Classic");
         Engine.Frame();
         GameRun.Click("UI Root/Camera/UI/UIPauseWindow(Clone)/ReadyGo");

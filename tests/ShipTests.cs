@@ -12,12 +12,7 @@ public class ShipTests
     // Level 1 as the level window starts it, the scenery drawn being `scenery`; past the ready pause.
     static void StartIn(string scenery)
     {
-        GameRun.Fresh();
-        PlayerPrefs.SetInt("BattleShip", 1);
-        PlayerPrefs.SetInt("FirstHelp", 1);
-        MainLogic.m_first = false;
-        UILevelData.Init();
-        EnemyData.Level = 1;
+        GameRun.ReadyFor(1);
         Application.LoadLevel("Classic");
         GameObject scene = Resources.Load("Prefab/Scene/" + scenery) as GameObject;
         GameRun.Find(Play).GetComponent<UIPlayWindow>().m_SceneList = new System.Collections.Generic.List<GameObject> { scene, scene };

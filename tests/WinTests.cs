@@ -14,14 +14,9 @@ public class WinTests
     // plane's armour left; then every enemy of its single wave goes down as a shot-down plane does.
     static void WinLevelOne(float health, int oldStar = 0)
     {
-        GameRun.Fresh();
-        PlayerPrefs.SetInt("BattleShip", 1);
-        PlayerPrefs.SetInt("FirstHelp", 1);
+        GameRun.ReadyFor(1);
         PlayerPrefs.SetInt("Level1", oldStar);
         PlayerPrefs.SetInt("Level2", -1);
-        MainLogic.m_first = false;
-        UILevelData.Init();
-        EnemyData.Level = 1;
         GameRun.Load("Classic");
         Engine.Frame();
         GameRun.Click("UI Root/Camera/UI/UIPauseWindow(Clone)/ReadyGo");

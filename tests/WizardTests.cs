@@ -15,11 +15,7 @@ public class WizardTests
     // A returning player (help seen) starts level 999 as the level window does; past the ready pause.
     static void StartTutorial()
     {
-        GameRun.Fresh();
-        PlayerPrefs.SetInt("FirstHelp", 1);
-        MainLogic.m_first = false;
-        UILevelData.Init();
-        EnemyData.Level = 999;
+        GameRun.ReadyFor(999);
         GameRun.Load("Wizard");
         Engine.Frame();
         GameRun.Click(UI + "/UIPauseWindow(Clone)/ReadyGo");
