@@ -32,12 +32,6 @@ public class BattleTests
     static EnemyAi[] Enemies() { return GameObject.Find("enemy").GetComponentsInChildren<EnemyAi>(); }
     static string Label(string path) { return GameRun.Text(Play + "/" + path); }
 
-    static void Press(string path, bool down)
-    {
-        Assert.True(UICamera.Press(GameRun.Find(path), down), "press ignored: " + path);
-        Engine.Frame();
-    }
-
     static float Private(object o, string field)
     {
         return System.Convert.ToSingle(o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o));
@@ -155,12 +149,12 @@ public class BattleTests
         StartFlying(1);
         Engine.Run(3.5f);
         EnemyAi e = EnemyAhead(150);
-        Press(Play + "/fire/Gun", true);
+        GameRun.Press(Play + "/fire/Gun", true);
         Engine.Run(0.3f);
         Assert.NotNull(GameObject.Find("Playermuzzle"));
         Assert.True(GameRun.Find(Play + "/GunHeat").GetComponent<UISlider>().value > 0);
         Engine.Run(2f);
-        Press(Play + "/fire/Gun", false);
+        GameRun.Press(Play + "/fire/Gun", false);
         Assert.True(e == null || Private(e, "m_health") <= 0, "enemy shot down");
         Assert.Equal(1, NewEnemy.m_Count);
         Assert.Equal("1/3", Label("Enemy"));
@@ -179,7 +173,7 @@ public class BattleTests
     {
         StartFlying(1);
         UISlider heat = GameRun.Find(Play + "/GunHeat").GetComponent<UISlider>();
-        Press(Play + "/fire/Gun", true);
+        GameRun.Press(Play + "/fire/Gun", true);
         while (heat.value < 1f && Time.time < 10f) Engine.Frame();
         Assert.InRange(Time.time, 5.5f, 7f);   // 60 shots of 0.1 s fill MaxBullet 20 x 3
         Engine.Run(0.3f);
@@ -188,7 +182,7 @@ public class BattleTests
         for (int i = 0; i < 75; i++) { Engine.Frame(); least = Mathf.Min(least, heat.value); }
         Assert.InRange(least, 0.55f, 0.61f);
         Assert.True(heat.value > least + 0.1f, "at 60 % and still held: fires and heats again");
-        Press(Play + "/fire/Gun", false);
+        GameRun.Press(Play + "/fire/Gun", false);
         Engine.Run(2f);
         Assert.Equal(0f, heat.value);
     }

@@ -79,6 +79,12 @@ public static class GameRun
         Engine.Frame();
     }
 
+    public static void Press(string path, bool down)
+    {
+        Assert.True(UICamera.Press(Find(path), down), "press ignored: " + path);
+        Engine.Frame();
+    }
+
     public static void Key(KeyCode key)
     {
         Input.SetKey(key, true);

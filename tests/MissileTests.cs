@@ -33,12 +33,6 @@ public class MissileTests
     static GameObject Alert { get { return GameObject.Find(Play + "/Alert").transform.Find("Label").gameObject; } }
     static UISprite Cooldown(string button) { return GameObject.Find(Play + "/fire/" + button).transform.Find("Cooldown").GetComponent<UISprite>(); }
 
-    static void Press(string path, bool down)
-    {
-        Assert.True(UICamera.Press(GameRun.Find(path), down), "press ignored: " + path);
-        Engine.Frame();
-    }
-
     static void RunUntil(System.Func<bool> done, float limit)
     {
         float end = Time.time + limit;
@@ -73,7 +67,7 @@ public class MissileTests
         StartFlying(1);
         Engine.Run(3.5f);
         Assert.Equal("2", Label("Missile"));
-        Press(Play + "/Lock", true);   // turns toward the nearest enemy
+        GameRun.Press(Play + "/Lock", true);   // turns toward the nearest enemy
         RunUntil(() => NewEnemy.mEnemyLock.Count > 0, 10f);
         EnemyAi e = NewEnemy.mEnemyLock[0].GetComponent<EnemyAi>();
         AttackLockEffect mark = Marker(e);
@@ -96,7 +90,7 @@ public class MissileTests
         RunUntil(() => e == null || Health(e) <= 0, 10f);   // 2 x Damage 20 x 5 on 200
         Assert.Equal("1/3", Label("Enemy"));
         Assert.Empty(Named("PlayerRocket"));
-        Press(Play + "/Lock", false);
+        GameRun.Press(Play + "/Lock", false);
     }
 
     [Fact]
@@ -108,12 +102,12 @@ public class MissileTests
         Engine.Frame();
         Assert.Equal("WARNING", Alert.GetComponent<UILabel>().text);
 
-        Press(Play + "/fire/Thermalmissile", true);
+        GameRun.Press(Play + "/fire/Thermalmissile", true);
         Assert.Equal(3, Named("ThermalRocket").Length);   // ThermalMissileNum 3
         Assert.Equal(3, ThermalInducedMissile.mThermalMissileListPlayer.Count);
         Engine.Frame();
         Assert.False(Alert.activeSelf);   // the rocket turned away to a flare
-        Press(Play + "/fire/Thermalmissile", false);
+        GameRun.Press(Play + "/fire/Thermalmissile", false);
         Assert.InRange(Cooldown("Thermalmissile").fillAmount, 0.99f, 1f);
         Engine.Run(3f);
         Assert.True(rocket == null, "blew up on the flare");

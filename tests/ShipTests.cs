@@ -38,12 +38,6 @@ public class ShipTests
         return (float)typeof(enemy).GetField("m_health", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ship.GetComponent<enemy>());
     }
 
-    static void Press(string path, bool down)
-    {
-        Assert.True(UICamera.Press(GameRun.Find(path), down), "press ignored: " + path);
-        Engine.Frame();
-    }
-
     static GameObject Shot(string prefab, string name, Vector3 at)
     {
         GameObject p = AssetManager.Instantiate(prefab, at);
@@ -93,10 +87,10 @@ public class ShipTests
             Transform ring = GameObject.Find("MoveParent/Quan").transform;
             Assert.True(ring.renderer.enabled);
             Assert.InRange(ring.position.z - at.z, -60f, 60f);
-            Press(Play + "/PlanFinish/Drop", true);
+            GameRun.Press(Play + "/PlanFinish/Drop", true);
             Assert.Equal("0", GameRun.Text(Play + "/Torpedo"));
             GameRun.Find("bullet_rocket").GetComponent<zhadan>();
-            Press(Play + "/PlanFinish/Drop", false);
+            GameRun.Press(Play + "/PlanFinish/Drop", false);
             Assert.Null(GameObject.Find(Play + "/PlanFinish"));
             GameRun.Click(Play + "/fire/Torpedo");
             Assert.True(cool.fillAmount > 0.9f);
@@ -117,8 +111,8 @@ public class ShipTests
         // Low over the sea it runs a torpedo on the surface instead.
         PlaneAt(at + new Vector3(0, 55, -300));
         GameRun.Click(Play + "/fire/Torpedo");
-        Press(Play + "/PlanFinish/Drop", true);
-        Press(Play + "/PlanFinish/Drop", false);
+        GameRun.Press(Play + "/PlanFinish/Drop", true);
+        GameRun.Press(Play + "/PlanFinish/Drop", false);
         GameRun.Find("playerpaodan").GetComponent<paodan>();
         while (Health(ship) > 0 && Time.time < 30f) Engine.Frame();
         Assert.Equal(-250f, Health(ship));
@@ -141,9 +135,9 @@ public class ShipTests
         StartIn("Scene4");
         GameObject ship = GameRun.Find(Destroyer);
         PlaneAt(ship.transform.position + new Vector3(0, 10, -300));
-        Press(Play + "/fire/Gun", true);
+        GameRun.Press(Play + "/fire/Gun", true);
         Engine.Run(1f);
-        Press(Play + "/fire/Gun", false);
+        GameRun.Press(Play + "/fire/Gun", false);
         float lost = 800f - Health(ship);
         Assert.InRange(lost, 100f, 300f);
         Assert.Equal(0f, lost % 20f);   // Playermuzzle: its Damage 20 a hit
