@@ -169,6 +169,37 @@ public class BattleTests
     }
 
     [Fact]
+    public void F11PlaneShowsInMenuAndShopAfterRestartAndFliesALevel()
+    {
+        GameRun.Boot();
+        Engine.Frame();
+        GameRun.Key(KeyCode.F11);
+        GameRun.Restart();
+        GameRun.Load("Sence_Menu");
+        Engine.Frame();
+        GameRun.Find("FivePlane(Clone)/1/target/Phantom");
+        GameRun.Click("UI Root/Camera/UI/UIMenuWindow(Clone)/Left/Shop");
+        Engine.Run(1f);
+        Assert.Equal("Phantom", GameRun.Text("UI Root/Camera/UI/UIShopWindow(Clone)/Info/Name"));
+        Assert.Equal(11, GameRun.Find("UI Root/Camera/UI/UIShopWindow(Clone)/Bottom/List/Grid").transform.childCount);
+
+        PlayerPrefs.SetInt("FirstHelp", 1);
+        EnemyData.Level = 1;
+        GameRun.Load("Classic");
+        Engine.Frame();
+        GameRun.Click(PauseWin + "/ReadyGo");
+        GameRun.Find("MoveParent/WW2/Phantom/M6(Clone)");
+        Engine.Run(3.5f);
+        EnemyAi e = EnemyAhead(150);
+        GameRun.Press(Play + "/fire/Gun", true);
+        Engine.Run(2.3f);
+        GameRun.Press(Play + "/fire/Gun", false);
+        Assert.True(e == null || Private(e, "m_health") <= 0, "enemy shot down");
+        while (Hit.m_Health == 5000f && Time.time < 40f) Engine.Frame();
+        Assert.True(Hit.m_Health < 5000f, "enemy guns hit the player");
+    }
+
+    [Fact]
     public void HeldGunOverheatsStopsAndResumesBelowSixtyPercent()
     {
         StartFlying(1);

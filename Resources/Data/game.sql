@@ -186,9 +186,10 @@ INSERT INTO Audio (ID, Type, AudioName, Path) VALUES
 (28, 2, 'lockit01', 'Audio/lockit01'),
 (29, 2, 'lockit02', 'Audio/lockit02');
 
--- Planes 1-10 are the shop planes; 999 is the tutorial plane (also the boss that ends the
--- BossFlag levels: enemies with an id above 26 get the boss bar). Level = the level to finish
--- before the plane unlocks (shown as Stage:S-Mission:M). Armor = health, Speed/100 = units per
+-- Planes 1-10 are the shop planes; 11 is the F11 debug key's plane, which the shop doesn't list;
+-- 999 is the tutorial plane (also the boss that ends the BossFlag levels: enemies with an id
+-- above 26 get the boss bar). Level = the level to finish before the plane unlocks (shown as
+-- Stage:S-Mission:M). Armor = health, Speed/100 = units per
 -- physics step, Damage*5 = missile damage, Reload = torpedo/bomb reload seconds,
 -- ShootSpeed = gun shots per minute, MaxBullet*3 = gun heat capacity.
 INSERT INTO Plane (PlaneId, PlaneName, Num, PaoSpeed, PaoKouNum, Armor, ArmorLevel, Speed, SpeedLevel, Damage, DamageLevel, Reload, ReloadLevel, Bullet, Plane, Fish, Missile, God, Price, Level, AssetPath, GameAssetPath, MaxSpeed, MaxSpeedTime, MaxHeight, MaxBullet, RotationSpeed, ShootSpeed, LockTime, MissileReloadTime, ThermalMissileNum, ThermalMissileReload, BulletRestore) VALUES
@@ -202,6 +203,7 @@ INSERT INTO Plane (PlaneId, PlaneName, Num, PaoSpeed, PaoKouNum, Armor, ArmorLev
 (8, 'Eagle', 8, 1.0, 2, 3800.0, 0, 410.0, 0, 38.0, 0, 3.7, 0, 102, 0, 3, 5, 0, 35000, 56, 'Prefab/Plane/Eagle', 'Prefab/Plane/Eagle_Game', 615, 8, 1350, 34, 285.0, 880.0, 0.8, 4.5, 6, 8.5, 51.0),
 (9, 'Griffin', 9, 1.0, 2, 4200.0, 0, 440.0, 0, 40.0, 0, 3.3, 0, 108, 0, 4, 6, 0, 44000, 64, 'Prefab/Plane/Griffin', 'Prefab/Plane/Griffin_Game', 660, 9, 1400, 36, 300.0, 920.0, 0.7, 4.0, 7, 8.0, 54.0),
 (10, 'Thunderbolt', 10, 1.0, 2, 4600.0, 0, 470.0, 0, 45.0, 0, 3.0, 0, 114, 0, 4, 6, 0, 54000, 72, 'Prefab/Plane/Thunderbolt', 'Prefab/Plane/Thunderbolt_Game', 705, 9, 1450, 38, 315.0, 960.0, 0.6, 3.5, 8, 7.5, 57.0),
+(11, 'Phantom', 11, 1.0, 2, 5000.0, 0, 500.0, 0, 48.0, 0, 2.8, 0, 120, 0, 4, 6, 0, 0, 0, 'Prefab/Plane/Phantom', 'Prefab/Plane/Phantom_Game', 750, 10, 1500, 40, 330.0, 1000.0, 0.5, 3.0, 8, 7.0, 60.0),
 (999, 'Vanguard', 999, 1.0, 2, 3000.0, 0, 300.0, 0, 30.0, 0, 4.0, 0, 75, 0, 2, 4, 0, 0, 0, 'Prefab/Plane/Vanguard', 'Prefab/Plane/Vanguard_Game', 450, 6, 1200, 25, 240.0, 700.0, 1.0, 5.0, 5, 8.0, 40.0);
 
 -- Upgrade steps, shared by every plane (the scripts match ItemLevel only; PlaneId 0 = all).
