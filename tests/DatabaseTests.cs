@@ -28,7 +28,7 @@ public class DatabaseTests
         Assert.True(File.Exists(Path.Combine(dir, "game.db")));
 
         List<DB_Plane> planes = db.GetAllPlane();
-        Assert.Equal(11, planes.Count);
+        Assert.Equal(12, planes.Count);
         Assert.Contains(planes, p => p.PlaneId == 999);
 
         List<DB_Level> levels = db.GetLevel();
@@ -68,7 +68,7 @@ public class DatabaseTests
 
         // A new data folder gets its own database file.
         string dir2 = FreshDataDir();
-        Assert.Equal(11, DatabaseManager.Instance.GetAllPlane().Count);
+        Assert.Equal(12, DatabaseManager.Instance.GetAllPlane().Count);
         Assert.True(File.Exists(Path.Combine(dir2, "game.db")));
     }
 }
