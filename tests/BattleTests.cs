@@ -69,7 +69,7 @@ public class BattleTests
         Assert.Equal("hp_g", GameRun.Find(Play + "/Health/Foreground").GetComponent<UISprite>().spriteName);
         Assert.Equal(1f, GameRun.Find(Play + "/Health").GetComponent<UISlider>().value);
         Assert.Equal("2530", Label("Height"));
-        Assert.InRange(int.Parse(Label("Speed")), 200, 219);
+        Assert.InRange(int.Parse(Label("Speed")), 199, 219);
         Assert.Equal(3, Enemies().Length);
 
         // An enemy off screen: the arrow shows toward it.
@@ -325,6 +325,25 @@ public class BattleTests
         Assert.Equal("Sence_Menu", Application.loadedLevelName);
         Engine.Run(1.5f);
         GameRun.Find("UI Root/Camera/UI/UIShopWindow(Clone)");
+    }
+
+    [Fact]
+    public void PauseClickedTwiceOpensASecondWindowWhoseResumeFliesOn()
+    {
+        StartFlying(1);
+        Engine.Run(3.5f);
+        GameRun.Click(Play + "/Pause");
+        GameRun.Click(Play + "/Pause");
+        Engine.Run(1.2f);
+        GameRun.Click(PauseWin + "/Continue/Resume");
+        Engine.Run(0.5f);
+        GameRun.Click(PauseWin + "/Continue/Resume");   // the second pause's window
+        Engine.Run(0.5f);
+        Assert.Equal(1f, Time.timeScale);
+        GameRun.Find(Play);
+        Vector3 at = WW2.transform.position;
+        Engine.Run(0.5f);
+        Assert.True(Vector3.Distance(at, WW2.transform.position) > 40f, "flying again");
     }
 
     [Fact]

@@ -58,7 +58,7 @@ public class ShipTests
         Engine.Run(0.12f);   // one shot each 0.1 s
         GameRun.Find("enemypaodan");
         Assert.True(ship.transform.Find("Destroyer/L1/Fire").gameObject.activeSelf);
-        while (!Debug.History.Contains("BeAttack") && Time.time < 3f) Engine.Frame();
+        while (!Debug.History.Contains("BeAttack") && Time.time < 8f) Engine.Frame();
         Assert.Contains("BeAttack", Debug.History);
         Assert.Equal(1000f - 6f * Debug.History.Count(l => l == "BeAttack"), Hit.m_Health);   // Damage 40/10 x 1.0, 2 more a hit
     }

@@ -24,6 +24,9 @@ namespace UnityEngine
         internal static double s_now, s_fixedNow;
         static bool s_inInvokePhase;
         static int s_invokePhase;
+        // A frame's time step comes from the time scale the last frame left, as in Unity, where input
+        // that sets the scale is handled inside a frame whose step was already taken.
+        static float s_frameScale = 1f;
 
         // ---- project root ----
         static string s_root;
@@ -48,7 +51,7 @@ namespace UnityEngine
         // ---- frame loop ----
         public static void Frame()
         {
-            float dt = 0.02f * Time.timeScale;
+            float dt = 0.02f * s_frameScale;
             Time.s_frameCount++;
             Time.s_deltaTime = dt;
             s_now += dt;
@@ -92,6 +95,7 @@ namespace UnityEngine
             RunDestroys();
             Input.EndFrame();
             Compact();
+            s_frameScale = Time.timeScale;
         }
 
         /// <summary>Runs frames until `seconds` of scaled game time have passed (seconds/0.02 frames while timeScale is 0).</summary>
@@ -115,6 +119,7 @@ namespace UnityEngine
             s_destroys.Clear();
             Errors.Clear();
             s_now = s_fixedNow = 0;
+            s_frameScale = 1f;
             Time.ResetState();
             Input.Reset();
             Physics.ResetState();
