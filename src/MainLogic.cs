@@ -133,8 +133,10 @@ public class MainLogic : MonoBehaviour
             string str = m_sqllabel.text.Substring(0, key);
             m_sqllist.Add(str);
             // Skips the ';' and one more character after it, so statements are assumed to be split
-            // by a semicolon and a single separator such as a newline.
-            m_sqllabel.text = m_sqllabel.text.Substring(key + 2, m_sqllabel.text.Length - key - 2);
+            // by a semicolon and a single separator such as a newline; a ';' that ends the text
+            // leaves nothing.
+            int next = Mathf.Min(key + 2, m_sqllabel.text.Length);
+            m_sqllabel.text = m_sqllabel.text.Substring(next, m_sqllabel.text.Length - next);
 
             // The text after the last separator is added as the final statement. Input with no ';'
             // at all adds nothing.

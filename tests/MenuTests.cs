@@ -142,4 +142,18 @@ public class MenuTests
         PlayerPrefs.SetInt("AdYear", DateTime.Now.Year - 1);
         Assert.False((bool)check.Invoke(logic, null));
     }
+
+    [Fact]
+    public void UpdateLabelRunsEveryStatementOnceWhenTheLastEndsTheText()
+    {
+        BootMenu();
+        MainLogic logic = GameRun.Find("MainLogic").GetComponent<MainLogic>();
+        logic.m_sqllabel = new GameObject("Update1").AddComponent<UILabel>();
+        logic.m_sqllabel.text = "UPDATE Plane SET Price = 1 WHERE PlaneId = 2;\nUPDATE Plane SET Price = 2 WHERE PlaneId = 3;";
+        typeof(MainLogic).GetMethod("CheckUpdate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(logic, null);
+        Assert.Equal(1, PlayerPrefs.GetInt("Update1"));
+        var planes = DatabaseManager.Instance.GetAllPlane();
+        Assert.Equal(1, planes.Find(p => p.PlaneId == 2).Price);
+        Assert.Equal(2, planes.Find(p => p.PlaneId == 3).Price);
+    }
 }
