@@ -600,8 +600,7 @@ public class UIShopWindow : MonoBehaviour
         }
 
         CancelInvoke("InvokeInstanObj");
-        // Stays false until CanInstance runs 1 s later; with no plane shown yet, CanInstance is
-        // never scheduled, so later clicks stay blocked.
+        // Stays false until CanInstance runs 1 s later, whether or not a plane was shown before.
         m_caninstan = false;
         m_shipnamet = int.Parse(obj.name);
         AudioManager.Instance.PlayEffects(obj, "huaguo");
@@ -622,9 +621,8 @@ public class UIShopWindow : MonoBehaviour
             {
                 m_tempg.AddComponent<MoveForward>().StartMove();
             }
-
-            Invoke("CanInstance",1f);
         }
+        Invoke("CanInstance",1f);
 
         //摄像机震动
         InvokeRepeating("CameraBigRock", 0.01f, 0.02f);
@@ -699,7 +697,7 @@ public class UIShopWindow : MonoBehaviour
         }
 
         if (!UIMenu.Instance.ui)
-            AudioManager.Instance.PlayEffects(new GameObject(), "bt");
+            AudioManager.Instance.PlayEffects(gameObject, "bt");
         m_shipnamet = id;
         DB_Plane ship = UIShopData.GetPlaneById(m_shipnamet);
         GameObject obj;

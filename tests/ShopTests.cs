@@ -113,6 +113,21 @@ public class ShopTests
     }
 
     [Fact]
+    public void WithNoBattlePlaneSavedEveryPickStillSwapsTheModel()
+    {
+        GameRun.Boot();
+        Engine.Frame();
+        PlayerPrefs.SetInt("BattleShip", 0);
+        Engine.ThrowExceptions = false;  // as in Unity: opening logs plane 0's missing row, no model is shown
+        GameRun.Click(Menu + "/Left/Shop");
+        Engine.Run(1f);
+        Pick("002");
+        Assert.Equal("Swift", GameRun.Text(W + "/Info/Name"));
+        Pick("003");
+        Assert.Equal("Kestrel", GameRun.Text(W + "/Info/Name"));
+    }
+
+    [Fact]
     public void LockedPlaneHidesBuyAndBattleAndGreysTheUpgrades()
     {
         OpenShop();
