@@ -87,9 +87,14 @@ public class ADManger : MonoBehaviour {
 	/// </summary>
 	public static bool ShowInterstitial()
 	{
-		AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK");
-
-		jc.CallStatic("onShowInteristitial");
+		// The Java bridge exists only on Android.
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK"))
+			{
+				jc.CallStatic("onShowInteristitial");
+			}
+		}
 		
 		return true;
 	}
@@ -97,21 +102,34 @@ public class ADManger : MonoBehaviour {
 	
 	public static void Hide()
 	{
-		AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		
-		jc.CallStatic("onHideBanner");
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK"))
+			{
+				jc.CallStatic("onHideBanner");
+			}
+		}
 	}
 	public static void Show()
 	{
-		AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		
-		jc.CallStatic("onShowBanner");
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK"))
+			{
+				jc.CallStatic("onShowBanner");
+			}
+		}
 	}
 
 	void  OnInterstisialsLoaded()
 	{
-		AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		jc.CallStatic("onShowInteristitial");
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK"))
+			{
+				jc.CallStatic("onShowInteristitial");
+			}
+		}
 	}
 
 	void  OnInterstisialsOpen()

@@ -39,7 +39,13 @@ public class UIWin
             ui.Closed();
         }
         // Game over is reported to the Android side on every Hide, even when no window was open.
-        AndroidJavaClass jo = new AndroidJavaClass("com.gamemenu.engine.SDK");
-        jo.CallStatic("onGameOver");
+        // The Java bridge exists only on Android.
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            using (AndroidJavaClass jo = new AndroidJavaClass("com.gamemenu.engine.SDK"))
+            {
+                jo.CallStatic("onGameOver");
+            }
+        }
     }
 }

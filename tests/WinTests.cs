@@ -71,6 +71,18 @@ public class WinTests
     }
 
     [Fact]
+    public void HideClosesTheWindowWithoutTheAndroidBridgeOffAndroid()
+    {
+        WinLevelOne(1f);
+        GameRun.SetStatic(typeof(MainLogic), "m_start", true);  // the menu it returns to asks for the interstitial
+        Debug.History.Clear();
+        UIWin.Instance.Hide();
+        Engine.Frame();
+        Assert.Null(GameObject.Find(WinWin));
+        Assert.DoesNotContain(Debug.History, l => l.Contains("AndroidJavaClass"));
+    }
+
+    [Fact]
     public void ReplayReloadsTheBattle()
     {
         WinLevelOne(1f);
@@ -80,7 +92,7 @@ public class WinTests
     }
 
     [Fact]
-    public void MenuButtonReturnsToTheShopWithTheInterstitialAndTheDailyAdOnce()
+    public void MenuButtonReturnsToTheShopWithTheDailyAdOnceAndNoJavaInterstitialOffAndroid()
     {
         WinLevelOne(1f);
         GameRun.SetStatic(typeof(MainLogic), "m_start", true);
@@ -89,7 +101,7 @@ public class WinTests
         Engine.Run(0.5f);
         Assert.Equal("Sence_Menu", Application.loadedLevelName);
         GameRun.Find("UI Root/Camera/UI/UIShopWindow(Clone)");
-        Assert.Contains(Debug.History, l => l.Contains("onShowInteristitial"));
+        Assert.DoesNotContain(Debug.History, l => l.Contains("onShowInteristitial"));  // the stand-in is not Android
         Assert.Single(Debug.History, l => l.Contains("showInterstitial"));
         Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("AdDay"));
 
@@ -98,7 +110,7 @@ public class WinTests
         Debug.History.Clear();
         GameRun.Load("Sence_Menu");
         Engine.Run(0.5f);
-        Assert.Contains(Debug.History, l => l.Contains("onShowInteristitial"));
+        Assert.DoesNotContain(Debug.History, l => l.Contains("onShowInteristitial"));
         Assert.DoesNotContain(Debug.History, l => l.Contains("showInterstitial"));
     }
 }
