@@ -14,8 +14,8 @@ public class MainCameraMove : MonoBehaviour
 
     public void StartToMoveP(int index)
     {
-        // Cancels any glide in progress so two targets never pull the camera at once. An index
-        // other than 1 to 3 only stops the camera.
+        // Cancels any glide in progress, with its stop timer, so two targets never pull the camera
+        // at once. An index other than 1 to 3 only stops the camera.
         StopAllP();
 
         if (index == 1)
@@ -68,15 +68,18 @@ public class MainCameraMove : MonoBehaviour
     void StopP1()
     {
         CancelInvoke("ChangeToP1");
+        CancelInvoke("StopP1");
     }
 
     void StopP2()
     {
         CancelInvoke("ChangeToP2");
+        CancelInvoke("StopP2");
     }
 
     void StopP3()
     {
         CancelInvoke("ChangeToP3");
+        CancelInvoke("StopP3");
     }
 }

@@ -177,8 +177,9 @@ public class UIShopData {
 	{
 		DB_Plane t = m_PlaneList[planeid];
 		int r = GetPlaneItemPrice(index);
-		// Coins are deducted before the level is raised. A refused purchase changes neither.
-		if(r > Money)
+		// Coins are deducted before the level is raised. A refused purchase changes neither; a
+		// price of 0 means there is no next level.
+		if(r == 0 || r > Money)
 		{
 			return false;	
 		}
