@@ -342,10 +342,10 @@ public class enemy : MonoBehaviour {
 			mTextrue_boss.texture = AssetManager.InstantiateObject("Textures/boss") as Texture;
 
 			mTextureObj_boss.SetActive(false);
-		}
 
-		// 初始化BOSS船的血条
-		InitBossBlood();
+			// 初始化BOSS船的血条
+			InitBossBlood();
+		}
 	}
 
 	private void InitBossBlood()

@@ -63,6 +63,18 @@ public class ShipTests
         Assert.Equal(1000f - 6f * Debug.History.Count(l => l == "BeAttack"), Hit.m_Health);   // Damage 40/10 x 1.0, 2 more a hit
     }
 
+    [Fact]
+    public void AnOrdinaryShipInViewShowsItsMarkerButNoBossBar()
+    {
+        StartIn("Scene4");
+        GameObject ship = GameRun.Find(Destroyer);
+        PlaneAt(ship.transform.position + new Vector3(0, 300, -1200));
+        Engine.Run(0.2f);
+        Transform other = GameRun.Find("Other").transform;
+        Assert.Contains(other.Cast<Transform>(), t => t.GetComponent<GUITexture>() && t.gameObject.activeSelf);   // its marker
+        Assert.Null(other.Find("BossBlood"));   // IsBoss is not set on any ship of the scenery
+    }
+
     static GameObject Child(GameObject ship, string prefix)
     {
         foreach (Transform t in ship.transform) if (t.name.StartsWith(prefix)) return t.gameObject;
