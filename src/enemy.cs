@@ -142,6 +142,8 @@ public class enemy : MonoBehaviour {
 
 	void Start () {		
 		mOtherThings =  GameObject.Find("Other");
+		// The planes this ship launches (RefreshPlayerPlane) take off from the ship itself.
+		mPlaneBirth = this.gameObject;
 		if(Random.Range(0,2)==0)
 			m_rotate = Vector3.left;
 		else

@@ -75,6 +75,16 @@ public class ShipTests
         Assert.Null(other.Find("BossBlood"));   // IsBoss is not set on any ship of the scenery
     }
 
+    [Fact]
+    public void APlaneTheShipLaunchesStartsAtTheShip()
+    {
+        StartIn("Scene3");
+        GameObject ship = GameRun.Find("Scene/ship/Carrier");
+        ship.GetComponent<enemy>().RefreshPlayerPlane();
+        GameObject plane = GameRun.Find("Other/enemyplayerPlane");
+        Assert.Equal(ship.transform.position, plane.transform.position);
+    }
+
     static GameObject Child(GameObject ship, string prefix)
     {
         foreach (Transform t in ship.transform) if (t.name.StartsWith(prefix)) return t.gameObject;
