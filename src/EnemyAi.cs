@@ -438,13 +438,20 @@ public class EnemyAi : MonoBehaviour {
             mCurrentPaoIndex = 0;
         }
         
-        // If a pod transform was destroyed, both point lists are rebuilt from the model before
-        // use.
-        if (mPao[mCurrentPaoIndex] == null)
+        // If a pod transform was destroyed, or there is none, both point lists are rebuilt from
+        // the model before use. The rebuilt list can be shorter, so the salvo goes on from the
+        // first pod, and it ends if no pod is left.
+        if (mPaoBaseCount == 0 || mPao[mCurrentPaoIndex] == null)
         {
             mPao.Clear();
             mZiDanPos.Clear();
             InitEnemy();
+            mCurrentPaoIndex = 0;
+            if (mPaoBaseCount == 0)
+            {
+                CancelInvoke("SingleMissileShoot");
+                return;
+            }
         }
         GameObject go = AssetManager.Instantiate("Prefab/Player/BulletRocket");
         go.transform.position = mPao[mCurrentPaoIndex].position + mPao[mCurrentPaoIndex].forward*2.0f;

@@ -247,4 +247,27 @@ public class ShipTests
         Assert.Equal("2", GameRun.Text(Win + "/ShipNum"));
         Assert.Equal("3/3", GameRun.Text(Play + "/Enemy"));
     }
+
+    // Enemy planes (issue 19): the level 1 wave of 3, a salvo being 2 rockets (MissileNum 1).
+    static EnemyAi[] Planes()
+    {
+        StartIn("Scene1");
+        Engine.Run(2f);
+        return GameObject.Find("enemy").GetComponentsInChildren<EnemyAi>();
+    }
+
+    [Fact]
+    public void ARocketSalvoWithPodsGoneFiresFromThoseLeftOrEnds()
+    {
+        EnemyAi[] planes = Planes();
+        Object.Destroy(planes[0].transform.Find("Sparrow/P1").gameObject);   // no pod left
+        Object.Destroy(planes[0].transform.Find("Sparrow/P2").gameObject);
+        Object.Destroy(planes[1].transform.Find("Sparrow/P2").gameObject);   // one pod left
+        Engine.Frame();
+        foreach (EnemyAi e in planes) e.InvokeRepeating("SingleMissileShoot", Time.fixedDeltaTime, Time.fixedDeltaTime);
+        Engine.Run(0.2f);
+        FieldInfo shot = typeof(EnemyAi).GetField("mCurrentPaoShootNum", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.Equal(new object[] { 0, 2, 2 }, planes.Select(e => shot.GetValue(e)).ToArray());
+        Assert.DoesNotContain(planes, e => e.IsInvoking("SingleMissileShoot"));
+    }
 }
