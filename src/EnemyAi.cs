@@ -1327,6 +1327,7 @@ public class EnemyAi : MonoBehaviour {
             GameObject go = AssetManager.Instantiate("Prefab/Effects/Canvas");
             canvasObj = go;
             go.name = "Canvas";
+            mTextureObj.transform.parent = canvasObj.transform;
         }
         else
         {

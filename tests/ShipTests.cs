@@ -257,6 +257,16 @@ public class ShipTests
     }
 
     [Fact]
+    public void WithNoCanvasTheFirstPlaneMakesOneAndEveryLockMarkerIsOnIt()
+    {
+        StartIn("Scene1");
+        Object.Destroy(GameRun.Find("Canvas"));
+        Engine.Run(2f);
+        Assert.Equal(3, GameObject.Find("enemy").GetComponentsInChildren<EnemyAi>().Length);
+        Assert.Equal(3, GameRun.Find("Canvas").transform.Cast<Transform>().Count(t => t.name == "Image(Clone)"));
+    }
+
+    [Fact]
     public void ARocketSalvoWithPodsGoneFiresFromThoseLeftOrEnds()
     {
         EnemyAi[] planes = Planes();
