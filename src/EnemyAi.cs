@@ -1174,7 +1174,8 @@ public class EnemyAi : MonoBehaviour {
     void PlayVisibleAudio()
     {
         // Repeats the first lock beep every 0.5 s while the target is on screen and not yet
-        // locked.
+        // locked. A beep already repeating is stopped first, so only one plays.
+        ClosePlayVisibleAudio();
         InvokeRepeating("Lock1Audio", Time.fixedDeltaTime, 0.5f);
     }
     void ClosePlayVisibleAudio()

@@ -360,14 +360,17 @@ public class NewEnemy : MonoBehaviour {
 	private void RefreshEnemy(int count,Dictionary<int,EnemyGroup> _group,float HealthAddition,float AttackAddition,int _paoNum,float _paoSpeed,float _reload,int _planeNum,int BulletNum,float BulletRate,PlaneAIParameter planeAI)
 	{
 		InitPositionList();
+		int _spawned = 0;
 		foreach(int key in _group.Keys)
 		{
 			EnemyGroup enemy = _group[key];
 			// EnemyOdd is a percentage of the wave total; for example 10 enemies at 35 gives 3.5,
-			// and the loop spawns 4 because i runs while below the fraction.
+			// and the loop spawns 4 because i runs while below the fraction. The wave stops at its
+			// count, the number the kill target sums, so shares rounded up add no enemy.
 			float _count = (float)count * enemy.EnemyOdd * 0.01f;
-			for(int i=0; i<_count ;i++)
+			for(int i=0; i<_count && _spawned < count ;i++)
 			{
+				_spawned++;
 //				当敌人出生位置与玩家过近是，重新随机出生点
 				int index = RandomPosition();
 				Transform _tran = m_PList[index];

@@ -442,9 +442,11 @@ public class enemy : MonoBehaviour {
 		
 		m_playwindow.PlayJingBao();
 		AudioManager.Instance.PlayEffects(Paodan, "shipfire",0.3f);
-		// The muzzle flash of this barrel is switched on here and is not turned off in this
-		// method.
+		// The muzzle flash of this barrel is switched on here. CloseFireEffect turns the oldest
+		// flash in the close list off again one fire interval later.
 		mPaoHuo[mCurrentPaoIndex].SetActive(true);
+		mListPaoHuoClose.Add(mCurrentPaoIndex);
+		Invoke("CloseFireEffect", mFireRate);
 		mCurrentPaoIndex ++;
 		if (mCurrentPaoIndex >= mTotalPao) {
 			mCurrentPaoIndex = 0;		
