@@ -438,13 +438,20 @@ public class EnemyAi : MonoBehaviour {
             mCurrentPaoIndex = 0;
         }
         
-        // If a pod transform was destroyed, both point lists are rebuilt from the model before
-        // use.
-        if (mPao[mCurrentPaoIndex] == null)
+        // If a pod transform was destroyed, or there is none, both point lists are rebuilt from
+        // the model before use. The rebuilt list can be shorter, so the salvo goes on from the
+        // first pod, and it ends if no pod is left.
+        if (mPaoBaseCount == 0 || mPao[mCurrentPaoIndex] == null)
         {
             mPao.Clear();
             mZiDanPos.Clear();
             InitEnemy();
+            mCurrentPaoIndex = 0;
+            if (mPaoBaseCount == 0)
+            {
+                CancelInvoke("SingleMissileShoot");
+                return;
+            }
         }
         GameObject go = AssetManager.Instantiate("Prefab/Player/BulletRocket");
         go.transform.position = mPao[mCurrentPaoIndex].position + mPao[mCurrentPaoIndex].forward*2.0f;
@@ -1167,7 +1174,8 @@ public class EnemyAi : MonoBehaviour {
     void PlayVisibleAudio()
     {
         // Repeats the first lock beep every 0.5 s while the target is on screen and not yet
-        // locked.
+        // locked. A beep already repeating is stopped first, so only one plays.
+        ClosePlayVisibleAudio();
         InvokeRepeating("Lock1Audio", Time.fixedDeltaTime, 0.5f);
     }
     void ClosePlayVisibleAudio()
@@ -1320,6 +1328,7 @@ public class EnemyAi : MonoBehaviour {
             GameObject go = AssetManager.Instantiate("Prefab/Effects/Canvas");
             canvasObj = go;
             go.name = "Canvas";
+            mTextureObj.transform.parent = canvasObj.transform;
         }
         else
         {

@@ -142,6 +142,8 @@ public class enemy : MonoBehaviour {
 
 	void Start () {		
 		mOtherThings =  GameObject.Find("Other");
+		// The planes this ship launches (RefreshPlayerPlane) take off from the ship itself.
+		mPlaneBirth = this.gameObject;
 		if(Random.Range(0,2)==0)
 			m_rotate = Vector3.left;
 		else
@@ -342,10 +344,10 @@ public class enemy : MonoBehaviour {
 			mTextrue_boss.texture = AssetManager.InstantiateObject("Textures/boss") as Texture;
 
 			mTextureObj_boss.SetActive(false);
-		}
 
-		// 初始化BOSS船的血条
-		InitBossBlood();
+			// 初始化BOSS船的血条
+			InitBossBlood();
+		}
 	}
 
 	private void InitBossBlood()
@@ -440,9 +442,11 @@ public class enemy : MonoBehaviour {
 		
 		m_playwindow.PlayJingBao();
 		AudioManager.Instance.PlayEffects(Paodan, "shipfire",0.3f);
-		// The muzzle flash of this barrel is switched on here and is not turned off in this
-		// method.
+		// The muzzle flash of this barrel is switched on here. CloseFireEffect turns the oldest
+		// flash in the close list off again one fire interval later.
 		mPaoHuo[mCurrentPaoIndex].SetActive(true);
+		mListPaoHuoClose.Add(mCurrentPaoIndex);
+		Invoke("CloseFireEffect", mFireRate);
 		mCurrentPaoIndex ++;
 		if (mCurrentPaoIndex >= mTotalPao) {
 			mCurrentPaoIndex = 0;		

@@ -63,6 +63,28 @@ public class ShipTests
         Assert.Equal(1000f - 6f * Debug.History.Count(l => l == "BeAttack"), Hit.m_Health);   // Damage 40/10 x 1.0, 2 more a hit
     }
 
+    [Fact]
+    public void AnOrdinaryShipInViewShowsItsMarkerButNoBossBar()
+    {
+        StartIn("Scene4");
+        GameObject ship = GameRun.Find(Destroyer);
+        PlaneAt(ship.transform.position + new Vector3(0, 300, -1200));
+        Engine.Run(0.2f);
+        Transform other = GameRun.Find("Other").transform;
+        Assert.Contains(other.Cast<Transform>(), t => t.GetComponent<GUITexture>() && t.gameObject.activeSelf);   // its marker
+        Assert.Null(other.Find("BossBlood"));   // IsBoss is not set on any ship of the scenery
+    }
+
+    [Fact]
+    public void APlaneTheShipLaunchesStartsAtTheShip()
+    {
+        StartIn("Scene3");
+        GameObject ship = GameRun.Find("Scene/ship/Carrier");
+        ship.GetComponent<enemy>().RefreshPlayerPlane();
+        GameObject plane = GameRun.Find("Other/enemyplayerPlane");
+        Assert.Equal(ship.transform.position, plane.transform.position);
+    }
+
     static GameObject Child(GameObject ship, string prefix)
     {
         foreach (Transform t in ship.transform) if (t.name.StartsWith(prefix)) return t.gameObject;
@@ -224,5 +246,38 @@ public class ShipTests
         Engine.Frame();
         Assert.Equal("2", GameRun.Text(Win + "/ShipNum"));
         Assert.Equal("3/3", GameRun.Text(Play + "/Enemy"));
+    }
+
+    // Enemy planes (issue 19): the level 1 wave of 3, a salvo being 2 rockets (MissileNum 1).
+    static EnemyAi[] Planes()
+    {
+        StartIn("Scene1");
+        Engine.Run(2f);
+        return GameObject.Find("enemy").GetComponentsInChildren<EnemyAi>();
+    }
+
+    [Fact]
+    public void WithNoCanvasTheFirstPlaneMakesOneAndEveryLockMarkerIsOnIt()
+    {
+        StartIn("Scene1");
+        Object.Destroy(GameRun.Find("Canvas"));
+        Engine.Run(2f);
+        Assert.Equal(3, GameObject.Find("enemy").GetComponentsInChildren<EnemyAi>().Length);
+        Assert.Equal(3, GameRun.Find("Canvas").transform.Cast<Transform>().Count(t => t.name == "Image(Clone)"));
+    }
+
+    [Fact]
+    public void ARocketSalvoWithPodsGoneFiresFromThoseLeftOrEnds()
+    {
+        EnemyAi[] planes = Planes();
+        Object.Destroy(planes[0].transform.Find("Sparrow/P1").gameObject);   // no pod left
+        Object.Destroy(planes[0].transform.Find("Sparrow/P2").gameObject);
+        Object.Destroy(planes[1].transform.Find("Sparrow/P2").gameObject);   // one pod left
+        Engine.Frame();
+        foreach (EnemyAi e in planes) e.InvokeRepeating("SingleMissileShoot", Time.fixedDeltaTime, Time.fixedDeltaTime);
+        Engine.Run(0.2f);
+        FieldInfo shot = typeof(EnemyAi).GetField("mCurrentPaoShootNum", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.Equal(new object[] { 0, 2, 2 }, planes.Select(e => shot.GetValue(e)).ToArray());
+        Assert.DoesNotContain(planes, e => e.IsInvoking("SingleMissileShoot"));
     }
 }
