@@ -209,8 +209,8 @@ public class MissilerControl : MonoBehaviour
                 }
 
                 mMissilerShoot[temp.obj] = null;
-                // lasttime is not set here. It keeps the load time, so reload timing counts from
-                // the last load.
+                // Reload timing counts from this launch.
+                temp.lasttime = Time.time;
                 temp.bHave = false;
                 mCurrentMissilerCount--;
                 break;

@@ -85,7 +85,7 @@ public class MissileTests
         GameRun.Key(KeyCode.D);
         Assert.Equal("0", Label("Missile"));
         Assert.True(Cooldown("Missile").gameObject.activeSelf);
-        Assert.InRange(Cooldown("Missile").fillAmount, 0.01f, 0.4f);   // 1 - time since load / 8
+        Assert.InRange(Cooldown("Missile").fillAmount, 0.98f, 1f);   // 1 - time since the first launch / 8
 
         RunUntil(() => e == null || Health(e) <= 0, 10f);   // 2 x Damage 20 x 5 on 200
         Assert.Equal("1/3", Label("Enemy"));
@@ -180,24 +180,20 @@ public class MissileTests
     }
 
     [Fact]
-    public void AnEmptySlotReloadsItsReloadTimeAfterItsLastLoad()
+    public void AnEmptySlotReloadsItsReloadTimeAfterItsLaunch()
     {
         StartFlying(1);   // both slots loaded at time 0
-        Engine.Run(0.5f);   // the HUD counts from then on
+        Engine.Run(9f);   // loaded longer than the reload time
         GameRun.Key(KeyCode.D);
         GameRun.Key(KeyCode.D);
         Assert.Equal(2, Named("PlayerRocket").Length);   // no lock: straight ahead
         Assert.Equal("0", Label("Missile"));
-        Assert.InRange(Cooldown("Missile").fillAmount, 1f - Time.time / 8f - 0.01f, 1f - Time.time / 8f + 0.01f);
-        Engine.Run(7.9f - Time.time);
+        Assert.InRange(Cooldown("Missile").fillAmount, 0.98f, 1f);   // 1 - time since the first launch / 8
+        Engine.Run(7.8f);
         Assert.Equal("0", Label("Missile"));
-        Engine.Run(0.2f);
+        Engine.Run(0.3f);
         Assert.Equal("2", Label("Missile"));
         Assert.False(Cooldown("Missile").gameObject.activeSelf);
-        Engine.Run(9f);
-        GameRun.Key(KeyCode.D);   // fired 9 s after its load: loaded again at once
-        Engine.Frame();
-        Assert.Equal("2", Label("Missile"));
     }
 
     [Fact]
