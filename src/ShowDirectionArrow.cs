@@ -209,7 +209,7 @@ public class ShowDirectionArrow : MonoBehaviour
             }
             else
             {
-                _pos.x = _n * Mathf.Sqrt(1 / (1 / ma / ma + mk * mk / mb / mb));
+                _pos.x = -_n * Mathf.Sqrt(1 / (1 / ma / ma + mk * mk / mb / mb));
                 _pos.y = mk * _pos.x;
                 _direction = _direction / Mathf.PI * 180 - _n * 90;
             }

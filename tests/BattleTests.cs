@@ -90,6 +90,22 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheArrowPointsToTheSideOfTheScreenWhereTheEnemyIs()
+    {
+        StartFlying(1);
+        Engine.Run(3.5f);
+        RectTransform arrow = GameRun.Find("Canvas").transform.Find("DirectionArrow").GetComponent<RectTransform>();
+        foreach (float side in new[] { -1f, 1f })
+        {
+            Transform cam = Camera.main.transform;
+            foreach (EnemyAi e in Enemies()) e.transform.position = cam.position + cam.forward * 500 + cam.right * side * 2000;
+            Engine.Run(0.1f);
+            Assert.True(arrow.gameObject.activeSelf);
+            Assert.Equal(side, Mathf.Sign(arrow.localPosition.x));
+        }
+    }
+
+    [Fact]
     public void TouchAndTiltSteerSpeedButtonsHeightWarningAndBorderAutoFly()
     {
         StartLevel(1);
