@@ -88,9 +88,9 @@ public class zhadan : MonoBehaviour {
 			GameObject AA = (GameObject)Instantiate(Effect , transform.position , transform.rotation);  
 			Move mMove = GameObject.Find("MoveParent").GetComponent<Move>();
 			mMove.StartBigRock();
-			// This assumes the scene collider has a parent. A hit under an object named "ship"
-			// becomes the mover's torpedo target.
-			if(other.gameObject.transform.parent.parent)
+			// A hit under an object named "ship" becomes the mover's torpedo target; a collider
+			// with no parent is no ship's.
+			if(other.gameObject.transform.parent && other.gameObject.transform.parent.parent)
 			{
 				if(other.gameObject.transform.parent.parent.name == "ship")
 				{

@@ -309,6 +309,23 @@ public class BattleTests
     }
 
     [Fact]
+    public void ABombOnSceneryWithNoParentBlowsUpOnceAndGoes()
+    {
+        StartFlying(1);
+        Engine.Run(1f);
+        Vector3 at = WW2.transform.position + new Vector3(0, -500, 300);
+        GameObject rock = new GameObject("Rock");
+        rock.tag = "Scene";
+        rock.transform.position = at;
+        rock.AddComponent<BoxCollider>().size = new Vector3(100, 100, 100);
+        GameObject bomb = AssetManager.Instantiate("Prefab/Player/Bomb", at);
+        Engine.Run(0.5f);
+        Assert.Single(Object.FindObjectsOfType<Transform>().Where(t => t.name == "BombBoom(Clone)"));
+        Engine.Run(3f);
+        Assert.True(bomb == null, "the bomb is gone");
+    }
+
+    [Fact]
     public void PauseWindowSavesTogglesResumesAndQuitsToTheShop()
     {
         StartFlying(1);
