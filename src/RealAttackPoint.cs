@@ -106,6 +106,11 @@ public class RealAttackPoint : MonoBehaviour
 	
 	private void CreateBulletPoint()
 	{
+		// A destroyed player makes no aim point; UpdateCrosshair then hides the crosshair.
+		if(mPlayer == null)
+		{
+			return;
+		}
 		// A new "bullet" object is created every fixed step, aimed 800 units ahead of the plane
 		// and 9.5 units up along its up axis.
 		GameObject obj = new GameObject();

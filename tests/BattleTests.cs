@@ -106,6 +106,20 @@ public class BattleTests
     }
 
     [Fact]
+    public void ThePlaneGoneTheCrosshairHidesAndAimsNoMore()
+    {
+        StartFlying(1);
+        Engine.Run(1f);
+        GameObject cross = Object.FindObjectOfType<RealAttackPoint>().gameObject;
+        Object.Destroy(GameRun.Find("MoveParent/WW2/Sparrow"));
+        Engine.Frame();
+        GameObject[] before = Object.FindObjectsOfType<BulletPont>().Select(b => b.gameObject).ToArray();
+        Engine.Frame();
+        Assert.False(cross.activeSelf);
+        Assert.All(Object.FindObjectsOfType<BulletPont>(), b => Assert.Contains(b.gameObject, before));   // none from the gone plane
+    }
+
+    [Fact]
     public void TouchAndTiltSteerSpeedButtonsHeightWarningAndBorderAutoFly()
     {
         StartLevel(1);
