@@ -1698,8 +1698,9 @@ public class Move : MonoBehaviour
     {
         m_unrotate = false;
         // Cancels every pending Invoke on this component, including the stop callbacks of shakes,
-        // rolls, boosts and lock-on.
+        // rolls, boosts and lock-on; StopCancelled runs the ones that leave a state set.
         CancelInvoke();
+        StopCancelled();
         InitPause();
         InvokeRepeating("ChangeToPause", 0.01f, 0.02f);
         Invoke("StopToPause", 1f);
@@ -1709,6 +1710,7 @@ public class Move : MonoBehaviour
         m_dontControl = true;
         // Steering stays blocked until StopToInit, 1 s later.
         CancelInvoke();
+        StopCancelled();
         m_CameraEffect.enabled = false;
         InvokeRepeating("ChangeToInit", 0.01f, 0.02f);
         Invoke("StopToInit", 1f);
@@ -1721,6 +1723,27 @@ public class Move : MonoBehaviour
     {
         m_dontControl = false;
         CancelInvoke("ChangeToInit");
+    }
+    /// <summary>
+    /// Runs the stops that a full CancelInvoke drops: the power blink, an evasive move's roll and
+    /// tap block, and auto-fly, so none of them stays on.
+    /// </summary>
+    private void StopCancelled()
+    {
+        StopShan();
+        if (m_flyeffectR || m_flydown)
+        {
+            StopFlyLeft();
+            StopFlyRight();
+            StopFlyUp();
+            StopFlyDown();
+            m_flyeffect = false;
+            InvkeEffectR();
+        }
+        if (m_AutoFly)
+        {
+            OnBtStopLookTarget();
+        }
     }
 
     private void ChangeToPause()

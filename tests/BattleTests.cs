@@ -394,6 +394,35 @@ public class BattleTests
     }
 
     [Fact]
+    public void ARollBeforeAPauseOrAnAutoFlyAsItBeginsEndsAndThePlaneSteersAfterResume()
+    {
+        StartFlying(1);
+        Engine.Run(3.5f);
+        GameRun.Key(KeyCode.LeftArrow);   // an evasive roll: 1 s of rolling, evasion barred for 2 s
+        GameRun.Click(Play + "/Pause");
+        Engine.Run(1.1f);
+        GameRun.Click(PauseWin + "/Continue/Resume");
+        Engine.Run(3f);
+        float z = WW2.transform.localEulerAngles.z;
+        Engine.Frame();
+        Assert.InRange(Mathf.Abs(Mathf.DeltaAngle(z, WW2.transform.localEulerAngles.z)), 0f, 1f);   // no longer rolling
+        Assert.False(Rig.IsPlaneEffect(), "evasion free again");
+
+        GameRun.Click(Play + "/Pause");
+        Rig.ChangeToAutoFly();   // the border reached as the pause begins
+        Engine.Run(1.1f);
+        GameRun.Click(PauseWin + "/Continue/Resume");
+        Engine.Run(7f);
+        Assert.Null(GameObject.Find(Play + "/AutoFly"));
+        Transform rig = Rig.transform;
+        float yaw = rig.eulerAngles.y;
+        Input.acceleration = new Vector3(0.3f, 0, 0);
+        Engine.Run(1f);
+        Input.acceleration = Vector3.zero;
+        Assert.True(Mathf.DeltaAngle(yaw, rig.eulerAngles.y) > 10f, "tilted right: turns right");
+    }
+
+    [Fact]
     public void CrashingOpensTheFailWindowWithRewardThenRetryAndMenu()
     {
         StartFlying(1);
