@@ -1689,6 +1689,7 @@ public class Move : MonoBehaviour
         m_btfire = false;
         m_movefiretouch = false;
         m_movefire = false;
+        m_firetime = 0;
     }
     private void StopInvokeFire()
     {
