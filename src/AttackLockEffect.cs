@@ -139,7 +139,10 @@ public class AttackLockEffect : MonoBehaviour {
         if (_bShow)
         {
             // Resets the animation clock and hides the child, so the ring appears only after
-            // mDelay; Show then runs every fixed step until hidden.
+            // mDelay; Show then runs every fixed step until hidden. A ring already shown starts
+            // over rather than getting a second Show.
+            CancelInvoke("ShowColor");
+            CancelInvoke("Show");
             mcurrentTime = 0;
             HideColor();
             Invoke("ShowColor", mDelay);

@@ -911,6 +911,9 @@ public class Move : MonoBehaviour
                 // 0.4 per fixed step. For example, 200 to 300 takes 250 steps.
                 m_speed += 0.4f;
             }
+            // The heat gauge fills by 0.02 a step while boosting, up to m_maxspeedtime.
+            if (m_maxtimenow < m_maxspeedtime)
+                m_maxtimenow += 0.02f;
             m_camera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(m_camera.GetComponent<Camera>().fieldOfView, 100f, 0.1f);
             CameraRock();
         }
@@ -1222,7 +1225,7 @@ public class Move : MonoBehaviour
                 q = new Quaternion();
                 q.eulerAngles = new Vector3(0, 0, 50);
                 m_player.transform.localRotation = Quaternion.Lerp(m_player.transform.localRotation, q, 0.01f);
-                m_effectmanager.ChangeState(PlaneEffectManager.PlaneState.Left);
+                m_effectmanager.ChangeState(PlaneEffectManager.PlaneState.Right);
             }
             else if (b > 0)
             {
@@ -1230,6 +1233,7 @@ public class Move : MonoBehaviour
                 q = new Quaternion();
                 q.eulerAngles = new Vector3(0, 0, -50);
                 m_player.transform.localRotation = Quaternion.Lerp(m_player.transform.localRotation, q, 0.01f);
+                m_effectmanager.ChangeState(PlaneEffectManager.PlaneState.Left);
             }
             else
             {

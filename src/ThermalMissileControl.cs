@@ -79,6 +79,8 @@ public class ThermalMissileControl : MonoBehaviour {
     public void OnPressPlayerBack()
     {
         mcurrenttime = 0;
+        // Stops a return swing still in progress, as release stops the outward one.
+        CancelInvoke("OnReleaseBack");
         // Flares fire at once on press; the camera swing starts half a second later.
         ThermalMissileShoot();
         InvokeRepeating("OnPlayerBack", 0.5f, Time.fixedDeltaTime);
