@@ -911,6 +911,9 @@ public class Move : MonoBehaviour
                 // 0.4 per fixed step. For example, 200 to 300 takes 250 steps.
                 m_speed += 0.4f;
             }
+            // The heat gauge fills by 0.02 a step while boosting, up to m_maxspeedtime.
+            if (m_maxtimenow < m_maxspeedtime)
+                m_maxtimenow += 0.02f;
             m_camera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(m_camera.GetComponent<Camera>().fieldOfView, 100f, 0.1f);
             CameraRock();
         }
@@ -1222,7 +1225,7 @@ public class Move : MonoBehaviour
                 q = new Quaternion();
                 q.eulerAngles = new Vector3(0, 0, 50);
                 m_player.transform.localRotation = Quaternion.Lerp(m_player.transform.localRotation, q, 0.01f);
-                m_effectmanager.ChangeState(PlaneEffectManager.PlaneState.Left);
+                m_effectmanager.ChangeState(PlaneEffectManager.PlaneState.Right);
             }
             else if (b > 0)
             {
@@ -1230,6 +1233,7 @@ public class Move : MonoBehaviour
                 q = new Quaternion();
                 q.eulerAngles = new Vector3(0, 0, -50);
                 m_player.transform.localRotation = Quaternion.Lerp(m_player.transform.localRotation, q, 0.01f);
+                m_effectmanager.ChangeState(PlaneEffectManager.PlaneState.Left);
             }
             else
             {
@@ -1689,6 +1693,7 @@ public class Move : MonoBehaviour
         m_btfire = false;
         m_movefiretouch = false;
         m_movefire = false;
+        m_firetime = 0;
     }
     private void StopInvokeFire()
     {
@@ -1698,8 +1703,9 @@ public class Move : MonoBehaviour
     {
         m_unrotate = false;
         // Cancels every pending Invoke on this component, including the stop callbacks of shakes,
-        // rolls, boosts and lock-on.
+        // rolls, boosts and lock-on; StopCancelled runs the ones that leave a state set.
         CancelInvoke();
+        StopCancelled();
         InitPause();
         InvokeRepeating("ChangeToPause", 0.01f, 0.02f);
         Invoke("StopToPause", 1f);
@@ -1709,6 +1715,7 @@ public class Move : MonoBehaviour
         m_dontControl = true;
         // Steering stays blocked until StopToInit, 1 s later.
         CancelInvoke();
+        StopCancelled();
         m_CameraEffect.enabled = false;
         InvokeRepeating("ChangeToInit", 0.01f, 0.02f);
         Invoke("StopToInit", 1f);
@@ -1721,6 +1728,27 @@ public class Move : MonoBehaviour
     {
         m_dontControl = false;
         CancelInvoke("ChangeToInit");
+    }
+    /// <summary>
+    /// Runs the stops that a full CancelInvoke drops: the power blink, an evasive move's roll and
+    /// tap block, and auto-fly, so none of them stays on.
+    /// </summary>
+    private void StopCancelled()
+    {
+        StopShan();
+        if (m_flyeffectR || m_flydown)
+        {
+            StopFlyLeft();
+            StopFlyRight();
+            StopFlyUp();
+            StopFlyDown();
+            m_flyeffect = false;
+            InvkeEffectR();
+        }
+        if (m_AutoFly)
+        {
+            OnBtStopLookTarget();
+        }
     }
 
     private void ChangeToPause()

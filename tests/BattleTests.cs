@@ -90,6 +90,36 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheArrowPointsToTheSideOfTheScreenWhereTheEnemyIs()
+    {
+        StartFlying(1);
+        Engine.Run(3.5f);
+        RectTransform arrow = GameRun.Find("Canvas").transform.Find("DirectionArrow").GetComponent<RectTransform>();
+        foreach (float side in new[] { -1f, 1f })
+        {
+            Transform cam = Camera.main.transform;
+            foreach (EnemyAi e in Enemies()) e.transform.position = cam.position + cam.forward * 500 + cam.right * side * 2000;
+            Engine.Run(0.1f);
+            Assert.True(arrow.gameObject.activeSelf);
+            Assert.Equal(side, Mathf.Sign(arrow.localPosition.x));
+        }
+    }
+
+    [Fact]
+    public void ThePlaneGoneTheCrosshairHidesAndAimsNoMore()
+    {
+        StartFlying(1);
+        Engine.Run(1f);
+        GameObject cross = Object.FindObjectOfType<RealAttackPoint>().gameObject;
+        Object.Destroy(GameRun.Find("MoveParent/WW2/Sparrow"));
+        Engine.Frame();
+        GameObject[] before = Object.FindObjectsOfType<BulletPont>().Select(b => b.gameObject).ToArray();
+        Engine.Frame();
+        Assert.False(cross.activeSelf);
+        Assert.All(Object.FindObjectsOfType<BulletPont>(), b => Assert.Contains(b.gameObject, before));   // none from the gone plane
+    }
+
+    [Fact]
     public void TouchAndTiltSteerSpeedButtonsHeightWarningAndBorderAutoFly()
     {
         StartLevel(1);
@@ -293,6 +323,23 @@ public class BattleTests
     }
 
     [Fact]
+    public void ABombOnSceneryWithNoParentBlowsUpOnceAndGoes()
+    {
+        StartFlying(1);
+        Engine.Run(1f);
+        Vector3 at = WW2.transform.position + new Vector3(0, -500, 300);
+        GameObject rock = new GameObject("Rock");
+        rock.tag = "Scene";
+        rock.transform.position = at;
+        rock.AddComponent<BoxCollider>().size = new Vector3(100, 100, 100);
+        GameObject bomb = AssetManager.Instantiate("Prefab/Player/Bomb", at);
+        Engine.Run(0.5f);
+        Assert.Single(Object.FindObjectsOfType<Transform>().Where(t => t.name == "BombBoom(Clone)"));
+        Engine.Run(3f);
+        Assert.True(bomb == null, "the bomb is gone");
+    }
+
+    [Fact]
     public void PauseWindowSavesTogglesResumesAndQuitsToTheShop()
     {
         StartFlying(1);
@@ -344,6 +391,35 @@ public class BattleTests
         Vector3 at = WW2.transform.position;
         Engine.Run(0.5f);
         Assert.True(Vector3.Distance(at, WW2.transform.position) > 40f, "flying again");
+    }
+
+    [Fact]
+    public void ARollBeforeAPauseOrAnAutoFlyAsItBeginsEndsAndThePlaneSteersAfterResume()
+    {
+        StartFlying(1);
+        Engine.Run(3.5f);
+        GameRun.Key(KeyCode.LeftArrow);   // an evasive roll: 1 s of rolling, evasion barred for 2 s
+        GameRun.Click(Play + "/Pause");
+        Engine.Run(1.1f);
+        GameRun.Click(PauseWin + "/Continue/Resume");
+        Engine.Run(3f);
+        float z = WW2.transform.localEulerAngles.z;
+        Engine.Frame();
+        Assert.InRange(Mathf.Abs(Mathf.DeltaAngle(z, WW2.transform.localEulerAngles.z)), 0f, 1f);   // no longer rolling
+        Assert.False(Rig.IsPlaneEffect(), "evasion free again");
+
+        GameRun.Click(Play + "/Pause");
+        Rig.ChangeToAutoFly();   // the border reached as the pause begins
+        Engine.Run(1.1f);
+        GameRun.Click(PauseWin + "/Continue/Resume");
+        Engine.Run(7f);
+        Assert.Null(GameObject.Find(Play + "/AutoFly"));
+        Transform rig = Rig.transform;
+        float yaw = rig.eulerAngles.y;
+        Input.acceleration = new Vector3(0.3f, 0, 0);
+        Engine.Run(1f);
+        Input.acceleration = Vector3.zero;
+        Assert.True(Mathf.DeltaAngle(yaw, rig.eulerAngles.y) > 10f, "tilted right: turns right");
     }
 
     [Fact]
