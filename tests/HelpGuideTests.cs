@@ -1,4 +1,4 @@
-// Help window, guide scene, info and debug windows (issue 5).
+// Help window, guide scene, info and debug windows.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Level progress rules (issue 2): UILevelData over the real database and PlayerPrefs, and
+// Level progress rules: UILevelData over the real database and PlayerPrefs, and
 // EnemyData.Level's default.
 using UnityEngine;
 using Xunit;

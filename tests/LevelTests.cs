@@ -1,4 +1,4 @@
-// Level select (issue 5): UILevelWindow opened from the menu's Play button.
+// Level select: UILevelWindow opened from the menu's Play button.
 using System.IO;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Boot and main menu (issue 3): Sence_Menu's MainLogic, the menu window, its buttons and debug keys.
+// Boot and main menu: Sence_Menu's MainLogic, the menu window, its buttons and debug keys.
 using System;
 using System.Reflection;
 using UnityEngine;

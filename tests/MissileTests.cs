@@ -1,4 +1,4 @@
-// Missiles (issue 7): lock-on and the missile button, flares, enemy rockets with the HUD alert,
+// Missiles: lock-on and the missile button, flares, enemy rockets with the HUD alert,
 // and the rules they rest on (lock time and band, reload, which missiles a flare draws).
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Options (issue 5): UIOptionWindow opened from the menu's Option button.
+// Options: UIOptionWindow opened from the menu's Option button.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Enemy ships (issue 8): ships shelling the player, the torpedo/bomb, gun hits on ships, sinking and the win.
+// Enemy ships: ships shelling the player, the torpedo/bomb, gun hits on ships, sinking and the win.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -248,7 +248,7 @@ public class ShipTests
         Assert.Equal("3/3", GameRun.Text(Play + "/Enemy"));
     }
 
-    // Enemy planes (issue 19): the level 1 wave of 3, a salvo being 2 rockets (MissileNum 1).
+    // Enemy planes: the level 1 wave of 3, a salvo being 2 rockets (MissileNum 1).
     static EnemyAi[] Planes()
     {
         StartIn("Scene1");

@@ -1,4 +1,4 @@
-// Shop data rules (issue 2): UIShopData over the real database, coins and levels in PlayerPrefs.
+// Shop data rules: UIShopData over the real database, coins and levels in PlayerPrefs.
 using UnityEngine;
 using Xunit;
 

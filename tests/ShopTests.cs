@@ -1,4 +1,4 @@
-// Hangar shop (issue 4): UIShopWindow opened from the menu's shop button.
+// Hangar shop: UIShopWindow opened from the menu's shop button.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Tutorial flight (issue 10): scene Wizard from the level window's tutorial button, its prompts in
+// Tutorial flight: scene Wizard from the level window's tutorial button, its prompts in
 // order (each stops time until its own button), the end window, and the step order rules.
 using System;
 using System.Reflection;
