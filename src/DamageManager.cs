@@ -18,7 +18,7 @@ public class DamageManager : MonoBehaviour {
 		// Already dead: later hits are ignored, so OnDead and Dead run only once.
 		if ( HP <= 0 ) return;
 
-		if(HitSound.Length > 0) AudioSource.PlayClipAtPoint(HitSound[(int)UnityEngine.Random.Range(0, HitSound.Length)], transform.position);
+		if(HitSound.Length > 0) AudioSource.PlayClipAtPoint(HitSound[UnityEngine.Random.Range(0, HitSound.Length)], transform.position);
 
 		HP-=damage;
 		

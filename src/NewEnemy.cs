@@ -389,21 +389,21 @@ public class NewEnemy : MonoBehaviour {
 	{
 		DB_Plane planeData = UIShopData.GetPlaneById(shipid);
 		string assetpath = planeData.GameAssetPath;
-		GameObject obj = AssetManager.Instantiate(assetpath);
+		GameObject planeModel = AssetManager.Instantiate(assetpath);
 		GameObject enemy = AssetManager.Instantiate(m_enemy);
 		
 		
 		// Reparenting can change the model's local transform, so its prefab position and scale are
 		// saved first and restored afterwards.
-		Vector3 scale = obj.transform.localScale;
-		Vector3 pos = obj.transform.localPosition;
+		Vector3 scale = planeModel.transform.localScale;
+		Vector3 pos = planeModel.transform.localPosition;
 		
-		obj.transform.parent = enemy.transform;
+		planeModel.transform.parent = enemy.transform;
 		enemy.name = shipid.ToString();
-		obj.transform.localPosition = pos;
-		obj.transform.localEulerAngles = Vector3.zero;
-		obj.transform.localScale = scale;
-		obj.name = planeData.PlaneName;
+		planeModel.transform.localPosition = pos;
+		planeModel.transform.localEulerAngles = Vector3.zero;
+		planeModel.transform.localScale = scale;
+		planeModel.name = planeData.PlaneName;
 		
 		m_EnemyList.Add(enemy);
 		

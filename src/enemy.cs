@@ -306,7 +306,7 @@ public class enemy : MonoBehaviour {
 
 		// Ships further than 2000 units away never fire. This matches the 2000 shoot distance
 		// given to each shell.
-		if(Vector3.Distance(this.transform.position, m_player.transform.position) > 2000)
+		if(Vector3.Distance(this.transform.position, m_player.transform.position) > ConstantData.mShipShootDistance)
 		{
 			bfire = false;
 			return; 
@@ -414,9 +414,9 @@ public class enemy : MonoBehaviour {
 		GameObject Paodan = AssetManager.Instantiate("Prefab/Player/ShipShellBullet");
 		Paodan.name = "enemypaodan";
 		MoverBullet pbullet = Paodan.GetComponent<MoverBullet>();
-		pbullet.SetShootDistance(2000);
+		pbullet.SetShootDistance(ConstantData.mShipShootDistance);
 
-		pbullet.SetSpeed(50);
+		pbullet.SetSpeed(ConstantData.mShipBulletSpeed);
 		Paodan.GetComponent<Damage>().Damage = this.mDamge;
 
 		Paodan.transform.parent = mOtherThings.transform;
@@ -425,10 +425,10 @@ public class enemy : MonoBehaviour {
 
 		// The shell aims ahead of the player along its forward direction by 2000/50 = 40 units,
 		// which is the shoot distance divided by the shell speed.
-		Vector3 v1 = m_player.transform.position + m_player.transform.forward * 2000/50;
+		Vector3 aimPoint = m_player.transform.position + m_player.transform.forward * ConstantData.mShipShootDistance/ConstantData.mShipBulletSpeed;
 
 		mPaoKou[mCurrentPaoIndex].transform.LookAt(m_player.transform);
-		Paodan.transform.LookAt(v1);
+		Paodan.transform.LookAt(aimPoint);
 
 		//这里有一个随机的偏差，来计算敌人命中
 		Vector3 randomDir    = new Vector3( Random.Range(-bulletSpread, bulletSpread), Random.Range(-bulletSpread, bulletSpread), Random.Range(-bulletSpread, bulletSpread) ) / 100.0f;

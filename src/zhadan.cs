@@ -16,7 +16,7 @@ public class zhadan : MonoBehaviour {
 	private bool m_boom = false;
 	private float m_time = 0;
 	private float m_ag = 0.2f;
-	private Vector3 m_1;
+	private Vector3 m_startPos;
 
 
 	public float mDamge = 1;
@@ -24,7 +24,7 @@ public class zhadan : MonoBehaviour {
 	private GameObject mOtherThings;
 
 	void Start () {
-		m_1 = transform.position;	
+		m_startPos = transform.position;	
 		mOtherThings = GameObject.Find("Other");
 		// The bomb keeps a forward speed of one hundredth of the player mover's speed, read once
 		// when it spawns.
@@ -85,7 +85,7 @@ public class zhadan : MonoBehaviour {
 		
 		if(other.tag == "Scene")
 		{
-			GameObject AA = (GameObject)Instantiate(Effect , transform.position , transform.rotation);  
+			GameObject explosion = (GameObject)Instantiate(Effect , transform.position , transform.rotation);  
 			Move mMove = GameObject.Find("MoveParent").GetComponent<Move>();
 			mMove.StartBigRock();
 			// A hit under an object named "ship" becomes the mover's torpedo target; a collider
@@ -98,7 +98,7 @@ public class zhadan : MonoBehaviour {
 				}
 			}
 			m_boom = true;
-			Destroy(AA,3);
+			Destroy(explosion,3);
 
 			Destroy(mTextureObj);
 			
