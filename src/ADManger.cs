@@ -47,11 +47,8 @@ public class ADManger : MonoBehaviour {
 	public	static string getAdmobBannerId {
 
 		get {
-			string ret = string.Empty;
-
 			// Always returns the Android ID, on every platform.
-			ret = androidBanner;
-			return ret;
+			return androidBanner;
 		}
 
 	

@@ -268,7 +268,7 @@ public class AttackLockEffect : MonoBehaviour {
     {
         // The clock goes from 0 to 1 over 0.5 s. Lerp clamps, so after that the ring stays at 60
         // degrees and scale 1 while Show keeps running.
-        mcurrentTime += Time.fixedDeltaTime / 0.5f;
+        mcurrentTime += Time.fixedDeltaTime / ConstantData.mBig2SmallTime;
         mTranChild.localEulerAngles = new Vector3(0, 0, Mathf.Lerp(0, 60, mcurrentTime));
         mTranChild.localScale = new Vector3(Mathf.Lerp(10, 1, mcurrentTime), Mathf.Lerp(10, 1, mcurrentTime), 0);
     }

@@ -22,7 +22,7 @@ public class ConstantData
     public const float mMissileDangerDistance = 600;    //船炮导弹危险距离
     public const float mEnemyMissileDangerDistance = 600;
     /// <summary>
-    /// Matches the 0.5 divisor in AttackLockEffect.Show, which shrinks the ring over half a second.
+    /// The time AttackLockEffect.Show takes to shrink the lock ring.
     /// </summary>
     public const float mBig2SmallTime = 0.5f;           //大变小时间
 

@@ -155,7 +155,7 @@ public class ThermalMissileControl : MonoBehaviour {
             DB_Plane plane = UIShopData.GetPlaneById(id);
             mPlayer = GameObject.Find("MoveParent/WW2/" + plane.PlaneName);
             // Speed is stored in hundredths; e.g. 250 becomes 2.5.
-            mPlayerSpeed = (float)plane.Speed / 100;
+            mPlayerSpeed = plane.Speed / 100;
             mThermalInducedMissileCount = plane.ThermalMissileNum;
 
             
