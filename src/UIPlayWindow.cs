@@ -251,14 +251,14 @@ public class UIPlayWindow : MonoBehaviour
 	
 	public void UpdateHealth()
 	{
-		float ttt = m_hit.m_Health/m_hit.mTotalHealth;
-		m_Health.value =ttt;
+		float healthRatio = m_hit.m_Health/m_hit.mTotalHealth;
+		m_Health.value =healthRatio;
 		// Below 40% health the bar is red, below 70% yellow, otherwise green.
-		if(ttt<0.4f)
+		if(healthRatio<0.4f)
 		{
 			m_Health.transform.FindChild("Foreground").GetComponent<UISprite>().spriteName = "hp_r";	
 		}
-		else if(ttt<0.7f)
+		else if(healthRatio<0.7f)
 		{
 			m_Health.transform.FindChild("Foreground").GetComponent<UISprite>().spriteName = "hp_y";	
 		}
@@ -290,14 +290,14 @@ public class UIPlayWindow : MonoBehaviour
 		// Hole size is 80 to 199 px, placed at random in the HUD's local space. It is destroyed
 		// after 10 s.
 		int size = Random.Range(80,200);
-		int width = Random.Range(-230,230);
-		int height = Random.Range(-200,120);
+		int x = Random.Range(-230,230);
+		int y = Random.Range(-200,120);
 		
 		ui.SetDimensions(size,size);
 		
 		ui.transform.parent = this.transform;
 		ui.transform.localEulerAngles = new Vector3(0,0,Random.Range(0f,360f));
-		ui.transform.localPosition = new Vector3(width,height,0);
+		ui.transform.localPosition = new Vector3(x,y,0);
 		ui.transform.localScale = new Vector3(1,1,1);
 		RandomHoleAudio(obj);
 		

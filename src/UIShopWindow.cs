@@ -307,13 +307,13 @@ public class UIShopWindow : MonoBehaviour
     
     void InitPanlePosition()
     {
-        float targetPosition = 3; 
+        float scrollStep = 3; 
         // Scroll step per id is 2 for ids below 6 and 3 from there on, e.g. id 4 scrolls 8 and id
         // 7 scrolls 21.
         if(m_shipidnow < 6)
-            targetPosition = 2;
+            scrollStep = 2;
 
-        m_itemparent.transform.parent.GetComponent<UIScrollView>().Scroll(targetPosition * m_shipidnow);
+        m_itemparent.transform.parent.GetComponent<UIScrollView>().Scroll(scrollStep * m_shipidnow);
     }
 
     /// <summary>
@@ -334,11 +334,11 @@ public class UIShopWindow : MonoBehaviour
 
         // Upgrade factor is a multiplier; the bonus is the part above 1, e.g. Armor 2000 at factor
         // 1.25 shows "2000 + 500".
-        float a = ship.Armor * (UIShopData.GetPlaneItemValueF(1) - 1);
+        float armorBonus = ship.Armor * (UIShopData.GetPlaneItemValueF(1) - 1);
 
-        if (a > 0)
+        if (armorBonus > 0)
         {
-            m_armor.text = ship.Armor.ToString() + " + " + ((int)a).ToString();
+            m_armor.text = ship.Armor.ToString() + " + " + ((int)armorBonus).ToString();
         }
         else
         {
@@ -365,10 +365,10 @@ public class UIShopWindow : MonoBehaviour
             m_armorprice.text = armorprice.ToString();
         }
 
-        float b = ship.Speed * (UIShopData.GetPlaneItemValueF(2) - 1);
-        if (b > 0)
+        float speedBonus = ship.Speed * (UIShopData.GetPlaneItemValueF(2) - 1);
+        if (speedBonus > 0)
         {
-            m_speed.text = ship.Speed.ToString() + " + " + ((int)b).ToString();
+            m_speed.text = ship.Speed.ToString() + " + " + ((int)speedBonus).ToString();
         }
         else
         {
@@ -393,10 +393,10 @@ public class UIShopWindow : MonoBehaviour
         }
 
         // Damage bonus keeps one decimal, unlike armor and speed which are truncated to int.
-        float c = ship.Damage * (UIShopData.GetPlaneItemValueF(3) - 1);
-        if (c > 0)
+        float damageBonus = ship.Damage * (UIShopData.GetPlaneItemValueF(3) - 1);
+        if (damageBonus > 0)
         {
-            m_damage.text = ship.Damage.ToString() + " + " + c.ToString("0.0");
+            m_damage.text = ship.Damage.ToString() + " + " + damageBonus.ToString("0.0");
         }
         else
         {
@@ -420,17 +420,17 @@ public class UIShopWindow : MonoBehaviour
             m_damageprice.text = damageprice.ToString();
         }
 
-        float d = ship.Reload;
-        // Reload factor shortens the time, so the bonus is d times (1 - factor), e.g. 2.0 s at
+        float reloadTime = ship.Reload;
+        // Reload factor shortens the time, so the bonus is reloadTime times (1 - factor), e.g. 2.0 s at
         // factor 0.9 shows "2.0s - 0.2s".
-        float e = d * (1 - UIShopData.GetPlaneItemValueF(4));
-        if (e > 0)
+        float reloadCut = reloadTime * (1 - UIShopData.GetPlaneItemValueF(4));
+        if (reloadCut > 0)
         {
-            m_reload.text = d.ToString("0.0") + "s - " + e.ToString("0.0") + "s";
+            m_reload.text = reloadTime.ToString("0.0") + "s - " + reloadCut.ToString("0.0") + "s";
         }
         else
         {
-            m_reload.text = d.ToString("0.0") + "s";
+            m_reload.text = reloadTime.ToString("0.0") + "s";
         }
 
         m_reloadlevel.text = "LV" + UIShopData.GetPlaneItemLevel(4);
@@ -454,16 +454,16 @@ public class UIShopWindow : MonoBehaviour
 
         int finish = UILevelData.GetMaxFinish();
         // PlayerPrefs key is the plane id; 0, also the default, means not bought.
-        int flag = PlayerPrefs.GetInt(ship.PlaneId.ToString());
+        int buyFlag = PlayerPrefs.GetInt(ship.PlaneId.ToString());
 
-        int a1 = UIShopData.GetPlaneItemLevelOpen(1);
-        int a2 = UIShopData.GetPlaneItemLevelOpen(2);
-        int a3 = UIShopData.GetPlaneItemLevelOpen(3);
-        int a4 = UIShopData.GetPlaneItemLevelOpen(4);
+        int armorOpenLevel = UIShopData.GetPlaneItemLevelOpen(1);
+        int speedOpenLevel = UIShopData.GetPlaneItemLevelOpen(2);
+        int damageOpenLevel = UIShopData.GetPlaneItemLevelOpen(3);
+        int reloadOpenLevel = UIShopData.GetPlaneItemLevelOpen(4);
 
         // These checks run after the price blocks, so a locked upgrade overrides the MAX or hidden
         // background set above.
-        if (finish < a1)
+        if (finish < armorOpenLevel)
         {
             UISprite sp = m_bg1.GetComponent<UISprite>();
             sp.spriteName = "update";
@@ -471,7 +471,7 @@ public class UIShopWindow : MonoBehaviour
             m_bg1.SetActive(true);
         }
 
-        if (finish < a2)
+        if (finish < speedOpenLevel)
         {
             UISprite sp = m_bg2.GetComponent<UISprite>();
             sp.spriteName = "update";
@@ -479,7 +479,7 @@ public class UIShopWindow : MonoBehaviour
             m_bg2.SetActive(true);
         }
 
-        if (finish < a3)
+        if (finish < damageOpenLevel)
         {
             UISprite sp = m_bg3.GetComponent<UISprite>();
             sp.spriteName = "update";
@@ -487,7 +487,7 @@ public class UIShopWindow : MonoBehaviour
             m_bg3.SetActive(true);
         }
 
-        if (finish < a4)
+        if (finish < reloadOpenLevel)
         {
             UISprite sp = m_bg4.GetComponent<UISprite>();
             sp.spriteName = "update";
@@ -498,7 +498,7 @@ public class UIShopWindow : MonoBehaviour
 
 
         // A locked or unbought plane greys all four upgrades, overriding everything set above.
-        if (finish < ship.Level || flag == 0)
+        if (finish < ship.Level || buyFlag == 0)
         {
             UISprite sp1 = m_bg1.GetComponent<UISprite>();
             UISprite sp2 = m_bg2.GetComponent<UISprite>();
@@ -528,10 +528,10 @@ public class UIShopWindow : MonoBehaviour
 
 		// Slider scale: armor out of 10000, speed out of 1600, damage out of 90; reload is
 		// inverted so shorter times fill more, e.g. 3 / 1.8 s, and values are not clamped here.
-		m_sliderarmor.value = (ship.Armor + a) / 10000f; 
-		m_silderspeed.value = (ship.Speed + b) / 1600f;
-		m_silderdamage.value = (ship.Damage + c) / 90f;
-		m_silderreload.value = 3f / (ship.Reload - e);
+		m_sliderarmor.value = (ship.Armor + armorBonus) / 10000f; 
+		m_silderspeed.value = (ship.Speed + speedBonus) / 1600f;
+		m_silderdamage.value = (ship.Damage + damageBonus) / 90f;
+		m_silderreload.value = 3f / (ship.Reload - reloadCut);
 
     }
 
@@ -546,15 +546,14 @@ public class UIShopWindow : MonoBehaviour
         // speed, damage, reload order used in InitInfo.
         int option = int.Parse(obj.transform.parent.name);
         
-        bool flag = UIShopData.PlaneItemLevelUp(m_shipidnow, option);
-        if (!flag) return;
+        if (!UIShopData.PlaneItemLevelUp(m_shipidnow, option)) return;
 
         // Data is reloaded before redrawing so the new level, price and money are shown.
         UIShopData.Init();
         ChangeInfo();
         InitSelfInfo();
 
-        GameObject ts = AssetManager.Instantiate(m_a1) as GameObject;
+        GameObject ts = AssetManager.Instantiate(m_a1);
         ts.SetActive(true);
         ts.transform.parent = obj.transform.parent;
         ts.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -764,8 +763,7 @@ public class UIShopWindow : MonoBehaviour
     {
         AudioManager.Instance.PlayEffects(gameObject, "bt");
         // On failure the buy button and money label are left as they were.
-        bool flag = UIShopData.BuyShip(m_shipidnow);
-        if (!flag) return;
+        if (!UIShopData.BuyShip(m_shipidnow)) return;
         m_btbuyship.SetActive(false);
         InitSelfInfo();
     }
