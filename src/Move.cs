@@ -135,7 +135,7 @@ public class Move : MonoBehaviour
     private float mLastDelBulletTime = 0f;
     private bool m_BeY;
     private bool m_ClickPlane;
-    private int m_firstClickbool;
+    private int m_firstClickState;
     private bool m_flyeffect;
     private bool m_flyeffectR;
     private bool m_flyup;
@@ -263,14 +263,14 @@ public class Move : MonoBehaviour
     //防止跳屏的问题
     private void CheckClickPlane()
     {
-        // m_firstClickbool states: 0 means free, 1 means the press began off the plane and is
+        // m_firstClickState states: 0 means free, 1 means the press began off the plane and is
         // ignored until every finger lifts, 2 means the press began on the plane. A slowed clock
         // always re-arms the check.
         if (Time.timeScale < 1)
         {
-            m_firstClickbool = 0;
+            m_firstClickState = 0;
         }
-        if (m_firstClickbool == 1)
+        if (m_firstClickState == 1)
         {
             return;
         }
@@ -289,7 +289,7 @@ public class Move : MonoBehaviour
         {
             // Only a full release resets the gesture, so the next press can start a new evasive
             // move.
-            m_firstClickbool = 0;
+            m_firstClickState = 0;
             m_ClickPlane = false;
             m_firstmouse = true;
         }
@@ -320,22 +320,22 @@ public class Move : MonoBehaviour
                     // the finger's position then with m_mouseinit.
                     Invoke("CheckTouchLRUD", 0.2f);
                     m_firstmouse = false;
-                    m_firstClickbool = 2;
+                    m_firstClickState = 2;
                 }
                 else
                 {
-                    m_firstClickbool = 0;
+                    m_firstClickState = 0;
                 }
             }
             else
             {
                 if (m_firstmouse)
                 {
-                    m_firstClickbool = 1;
+                    m_firstClickState = 1;
                 }
                 else
                 {
-                    m_firstClickbool = 0;
+                    m_firstClickState = 0;
                 }
             }
         }
@@ -433,7 +433,7 @@ public class Move : MonoBehaviour
             }
         }
         // Reset so that the next press is treated as a fresh gesture.
-        m_firstClickbool = 0;
+        m_firstClickState = 0;
         m_ClickPlane = false;
         m_firstmouse = true;
     }
@@ -753,14 +753,14 @@ public class Move : MonoBehaviour
     }
     private void UpdateQuan()
     {
-        // a is the height above the y = -2000 floor. b is the fall time under an acceleration of
-        // 500, and xlength is the forward travel at the current speed. Example: y = 0 gives a =
-        // 2000 and b = sqrt(8) ≈ 2.83, so speed 200 gives about 283.
-        float a = m_player.transform.position.y + 2000;
-        float b = Mathf.Sqrt(2 * a / 500);
-        float xlength = b * m_speed / 2;
+        // height is measured above the y = -2000 floor. fallTime is the time to fall that far under
+        // an acceleration of 500, and xlength is the forward travel at the current speed. Example:
+        // y = 0 gives height = 2000 and fallTime = sqrt(8) ≈ 2.83, so speed 200 gives about 283.
+        float height = m_player.transform.position.y + 2000;
+        float fallTime = Mathf.Sqrt(2 * height / 500);
+        float xlength = fallTime * m_speed / 2;
         RaycastHit hit;
-        bool isCollider = Physics.Raycast(m_quaninitp.transform.position, m_quaninitp.transform.TransformDirection(new Vector3(0, -a, xlength)), out hit, 9999, 13);
+        bool isCollider = Physics.Raycast(m_quaninitp.transform.position, m_quaninitp.transform.TransformDirection(new Vector3(0, -height, xlength)), out hit, 9999, 13);
         if (isCollider)
         {
             if (hit.collider.gameObject.tag != "Scene")
@@ -772,8 +772,8 @@ public class Move : MonoBehaviour
                 m_quan.renderer.enabled = true;
             }
             m_quan.transform.position = hit.point;
-            // The marker grows with height, for example a = 2000 gives scale 400.
-            m_quan.transform.localScale = new Vector3(a / 5, 0.01f, a / 5);
+            // The marker grows with height, for example height = 2000 gives scale 400.
+            m_quan.transform.localScale = new Vector3(height / 5, 0.01f, height / 5);
         }
         // The marker shows only while torpedo planning is active, whatever the raycast found.
         if (!m_plantofish)
@@ -890,10 +890,10 @@ public class Move : MonoBehaviour
     {
         m_sliderbullet.value = (float)m_bulletnow / (float)m_maxbullet;
         m_sliderbullet2.fillAmount = (float)m_bulletnow / (float)m_maxbullet;
-        float a = Mathf.Abs(m_sliderbullet.value - 1);
-        float b = Mathf.Abs(m_sliderbullet.value);
+        float green = Mathf.Abs(m_sliderbullet.value - 1);
+        float red = Mathf.Abs(m_sliderbullet.value);
         // The colour runs from green when empty to red when full.
-        m_pao1color.color = new Color(b, a, 0);
+        m_pao1color.color = new Color(red, green, 0);
     }
     public void ShowSpeed()
     {
@@ -1006,13 +1006,13 @@ public class Move : MonoBehaviour
             Transform tr = item.transform.FindChild("KGFMapIcon_enemy");
             if (tr)
             {
-                GameObject lastObj = tr.GetComponent<KGFMapIcon>().GetRepresentation();
-                Material mm = lastObj.renderer.material;
+                GameObject icon = tr.GetComponent<KGFMapIcon>().GetRepresentation();
+                Material mm = icon.renderer.material;
                 mm.color = new Color(1, 0, 0, 1f);
             }
         }
-        GameObject haveobj = m_LastFireEnemy.transform.FindChild("KGFMapIcon_enemy").GetComponent<KGFMapIcon>().GetRepresentation();
-        Material m = haveobj.renderer.material;
+        GameObject lastFireIcon = m_LastFireEnemy.transform.FindChild("KGFMapIcon_enemy").GetComponent<KGFMapIcon>().GetRepresentation();
+        Material m = lastFireIcon.renderer.material;
         m.color = new Color(1, 0.68f, 0, 1f);
     }
     private bool m_AutoFly;
@@ -1036,10 +1036,10 @@ public class Move : MonoBehaviour
         float distance = 999999;
         foreach (var item in m_EnemyList)
         {
-            float a = Vector3.Distance(m_player.transform.position, item.transform.position);
-            if (a < distance)
+            float itemDistance = Vector3.Distance(m_player.transform.position, item.transform.position);
+            if (itemDistance < distance)
             {
-                distance = a;
+                distance = itemDistance;
                 m_enemytarget = item.transform;
             }
         }
@@ -1204,7 +1204,7 @@ public class Move : MonoBehaviour
         {
             return;
         }
-        float a = transform.localEulerAngles.y;
+        float yawBefore = transform.localEulerAngles.y;
         if (!m_enemytarget)
         {
             return;
@@ -1216,10 +1216,10 @@ public class Move : MonoBehaviour
         m_camera.transform.position = Vector3.Lerp(m_camera.transform.position, m_p2.transform.position, 0.1f);
         m_camera.transform.rotation = Quaternion.Lerp(m_camera.transform.rotation, m_p2.transform.rotation, 0.1f);
         // The sign of the yaw change picks the bank side for the model.
-        float b = transform.localEulerAngles.y - a;
+        float yawChange = transform.localEulerAngles.y - yawBefore;
         if (m_playerlook)
         {
-            if (b < 0)
+            if (yawChange < 0)
             {
                 Quaternion q;
                 q = new Quaternion();
@@ -1227,7 +1227,7 @@ public class Move : MonoBehaviour
                 m_player.transform.localRotation = Quaternion.Lerp(m_player.transform.localRotation, q, 0.01f);
                 m_effectmanager.ChangeState(PlaneEffectManager.PlaneState.Right);
             }
-            else if (b > 0)
+            else if (yawChange > 0)
             {
                 Quaternion q;
                 q = new Quaternion();
@@ -1413,7 +1413,7 @@ public class Move : MonoBehaviour
         }
         else
         {
-            m_firstClickbool = 0;
+            m_firstClickState = 0;
             if (m_jiasu.GetComponentInChildren<UISprite>())
             {
                 m_jiasu.GetComponentInChildren<UISprite>().enabled = true;
@@ -1462,7 +1462,7 @@ public class Move : MonoBehaviour
         // finger picked by CheckAddIndex.
         if (Input.touchCount > 1)
         {
-            float left = 0;
+            float rightX = 0;
             if (m_addspeed)
             {
                 CheckFirstTouch(m_speedindex);
@@ -1472,16 +1472,16 @@ public class Move : MonoBehaviour
             {
                 CheckFirstTouch(1);
                 Touch(1);
-                left = Input.GetTouch(0).position.x;
+                rightX = Input.GetTouch(0).position.x;
             }
             else
             {
-                left = Input.GetTouch(1).position.x;
+                rightX = Input.GetTouch(1).position.x;
                 Touch(0);
             }
             // m_doubletouch marks a left-hand finger steering beside a second touch. When only one
             // finger remains, CheckDoubleTouch re-anchors to it so the stick does not jump.
-            if (m_movefiretouch || m_addspeed || left > Screen.width / 2)
+            if (m_movefiretouch || m_addspeed || rightX > Screen.width / 2)
             {
                 m_doubletouch = false;
             }
@@ -1515,7 +1515,7 @@ public class Move : MonoBehaviour
         }
         else
         {
-            m_firstClickbool = 0;
+            m_firstClickState = 0;
             m_firsttouch = false;
             RotateInit();//初始化旋转
             Init();//启动初始化操作，恢复正确角度
