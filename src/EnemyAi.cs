@@ -73,8 +73,8 @@ public class EnemyAi : MonoBehaviour {
 
     float mMaxHeight = 800;
     float mMinHeight = 100;
-    float mShootDistance = 800;
-    float mTraceDistance = 2000;
+    float mShootDistance = ConstantData.mBulletShootDistance;
+    float mTraceDistance = ConstantData.mTraceDistance;
     float mEspaceDirectionInterval = 3;//闪避的时候，闪避转向的时间间隔
 
     Move mPlayerMove;
@@ -307,7 +307,7 @@ public class EnemyAi : MonoBehaviour {
         rig.useGravity = false;
         CheckForwardAttack checkforward = mCheckAttackObj.AddComponent<CheckForwardAttack>();
         checkforward.mEnemyAi = this;
-        CapsuleCollider mCapsu = mCheckAttackObj.AddComponent<CapsuleCollider>() as CapsuleCollider;
+        CapsuleCollider mCapsu = mCheckAttackObj.AddComponent<CapsuleCollider>();
         mCapsu.isTrigger = true;
         // Trigger capsule along local z (direction 2), centred 400 ahead with height 800. It
         // covers 0 to 800 units in front, the same as mShootDistance. CheckForwardAttack calls
@@ -326,7 +326,7 @@ public class EnemyAi : MonoBehaviour {
         CheckForwardObj.name = "checkforward";
         Rigidbody rig = CheckForwardObj.AddComponent<Rigidbody>();
         rig.useGravity = false;
-        CheckForward checkforward = CheckForwardObj.AddComponent<CheckForward>() as CheckForward;
+        CheckForward checkforward = CheckForwardObj.AddComponent<CheckForward>();
         checkforward._enemy_ai = this;
         CapsuleCollider mCapsu = CheckForwardObj.AddComponent<CapsuleCollider>();
         mCapsu.isTrigger = true;
@@ -721,7 +721,7 @@ public class EnemyAi : MonoBehaviour {
         {
             if (mCapsuleCollider == null)
             {
-                mCapsuleCollider = gameObject.AddComponent<CapsuleCollider>() as CapsuleCollider;
+                mCapsuleCollider = gameObject.AddComponent<CapsuleCollider>();
                 mCapsuleCollider.isTrigger = true;
             }
             mCapsuleCollider.enabled = true;
@@ -954,9 +954,9 @@ public class EnemyAi : MonoBehaviour {
             {
                 // Triggers when the planes fly nose to nose or in the same direction within 20
                 // degrees, which is where collisions are likely.
-                float mAngleA = Vector3.Angle(-transform.forward, m_player.transform.forward);
-                float mAngleC = Vector3.Angle(transform.forward, m_player.transform.forward);
-                if (mAngleA < 20 || mAngleC < 20)
+                float mHeadOnAngle = Vector3.Angle(-transform.forward, m_player.transform.forward);
+                float mSameHeadingAngle = Vector3.Angle(transform.forward, m_player.transform.forward);
+                if (mHeadOnAngle < 20 || mSameHeadingAngle < 20)
                 {
                     if (!bEspaceDircetionStart)
                     {
@@ -1046,7 +1046,7 @@ public class EnemyAi : MonoBehaviour {
         }
 
         //瞄准提前位置
-        Vector3 mAimDirection = ((m_player.transform.position + m_player.transform.forward * mDistancePlayer / 50f * mPlayerSpeed) - transform.position).normalized;
+        Vector3 mAimDirection = ((m_player.transform.position + m_player.transform.forward * mDistancePlayer / ConstantData.mBulletSpeed * mPlayerSpeed) - transform.position).normalized;
         float mAngle = Vector3.Angle(transform.forward, mAimDirection);
         Vector3 mViewPos = Camera.main.WorldToViewportPoint(transform.position);
         Quaternion mAvoidquaternion = Quaternion.LookRotation(mAimDirection);
@@ -1071,7 +1071,7 @@ public class EnemyAi : MonoBehaviour {
         }
         // Same lead point as TracePlayer and Attacking. Keep the three formulas in step, or the
         // plane will turn to one point and fire at another.
-        Vector3 mAimDirection = ((m_player.transform.position + m_player.transform.forward * mDistancePlayer / 50f * mPlayerSpeed) - transform.position).normalized;
+        Vector3 mAimDirection = ((m_player.transform.position + m_player.transform.forward * mDistancePlayer / ConstantData.mBulletSpeed * mPlayerSpeed) - transform.position).normalized;
         float mAngle = Vector3.Angle(transform.forward, mAimDirection);
         Vector3 mViewPos = Camera.main.WorldToViewportPoint(transform.position);
         // A negative z means the plane is behind the main camera. There a wider 5 degree cone with
@@ -1080,7 +1080,7 @@ public class EnemyAi : MonoBehaviour {
         {
             if (mAngle < 5 && mDistancePlayer < mShootDistance)
             {
-                transform.LookAt(m_player.transform.position + m_player.transform.forward * mDistancePlayer / 50f * mPlayerSpeed);
+                transform.LookAt(m_player.transform.position + m_player.transform.forward * mDistancePlayer / ConstantData.mBulletSpeed * mPlayerSpeed);
                 Fire();
             }
         }
@@ -1090,7 +1090,7 @@ public class EnemyAi : MonoBehaviour {
             // 10 degrees it fires on its current heading.
             if (mAngle < 2 && mDistancePlayer < this.mShootDistance)
             {
-                transform.LookAt(m_player.transform.position + m_player.transform.forward * mDistancePlayer / 50f * mPlayerSpeed);
+                transform.LookAt(m_player.transform.position + m_player.transform.forward * mDistancePlayer / ConstantData.mBulletSpeed * mPlayerSpeed);
                 Fire();
             }
             else if (mAngle < 10 && mDistancePlayer < this.mShootDistance)
@@ -1224,7 +1224,7 @@ public class EnemyAi : MonoBehaviour {
             {
                 // Locking is allowed only between 300 and 4000 units, the same band as rocket
                 // fire.
-                if (mDistancePlayer < 4000 && mDistancePlayer > 300)
+                if (mDistancePlayer < ConstantData.mRocketLockMaxDistance && mDistancePlayer > ConstantData.mRocketLockMinDistance)
                 {
                     if (CheckWithinEllipse())
                     {
@@ -1244,7 +1244,7 @@ public class EnemyAi : MonoBehaviour {
             {
                 // An in-progress lock is abandoned as soon as the plane leaves the ellipse or the
                 // distance band.
-                if (!CheckWithinEllipse() || mDistancePlayer > 4000 || mDistancePlayer < 300)
+                if (!CheckWithinEllipse() || mDistancePlayer > ConstantData.mRocketLockMaxDistance || mDistancePlayer < ConstantData.mRocketLockMinDistance)
                 {
                     CanclePrepareLock();
                 }
@@ -1474,7 +1474,7 @@ public class EnemyAi : MonoBehaviour {
         }
         else
         {
-            Vector3 mAimDirection = ((m_player.transform.position + m_player.transform.forward * mDistancePlayer / 50f * mPlayerSpeed) - transform.position).normalized;
+            Vector3 mAimDirection = ((m_player.transform.position + m_player.transform.forward * mDistancePlayer / ConstantData.mBulletSpeed * mPlayerSpeed) - transform.position).normalized;
             float mAngle = Vector3.Angle(transform.forward, mAimDirection);
             Quaternion mAvoidquaternion = Quaternion.LookRotation(mAimDirection);
             if (mAngle < 2)
