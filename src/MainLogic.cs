@@ -129,13 +129,13 @@ public class MainLogic : MonoBehaviour
         // IndexOf > 0 means a ';' at index 0 is not treated as a separator and stops the split.
         while (m_sqllabel.text.IndexOf(";") > 0)
         {
-            int key = m_sqllabel.text.IndexOf(";");
-            string str = m_sqllabel.text.Substring(0, key);
+            int semicolon = m_sqllabel.text.IndexOf(";");
+            string str = m_sqllabel.text.Substring(0, semicolon);
             m_sqllist.Add(str);
             // Skips the ';' and one more character after it, so statements are assumed to be split
             // by a semicolon and a single separator such as a newline; a ';' that ends the text
             // leaves nothing.
-            int next = Mathf.Min(key + 2, m_sqllabel.text.Length);
+            int next = Mathf.Min(semicolon + 2, m_sqllabel.text.Length);
             m_sqllabel.text = m_sqllabel.text.Substring(next, m_sqllabel.text.Length - next);
 
             // The text after the last separator is added as the final statement. Input with no ';'

@@ -89,16 +89,14 @@ public class UILevelData
         List<DB_Level> m_DB_Level = GetLevelByStage(stage);
         foreach (DB_Level item in m_DB_Level)
         {
-            int star2 = GetLevelStar(item.Id);
-            if (star2 > 0)
+            int levelstar = GetLevelStar(item.Id);
+            if (levelstar > 0)
             {
-                star = star + star2;
+                star = star + levelstar;
             }
         }
 
-        int process = (int)((star / (m_DB_Level.Count * 3f)) * 100);
-
-        return process;
+        return (int)((star / (m_DB_Level.Count * 3f)) * 100);
     }
 
     public static int GetLevelMoney(int Level)
@@ -271,9 +269,9 @@ public class UILevelData
             PlayerPrefs.SetInt("Level" + EnemyData.Level.ToString(), star);
         }
 
-        int newstar = PlayerPrefs.GetInt("Level" + (EnemyData.Level + 1).ToString());
+        int nextstar = PlayerPrefs.GetInt("Level" + (EnemyData.Level + 1).ToString());
 
-        if (newstar < 0)
+        if (nextstar < 0)
         {
             PlayerPrefs.SetInt("Level" + (EnemyData.Level + 1).ToString(), 0);
         }

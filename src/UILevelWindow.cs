@@ -294,8 +294,8 @@ public class UILevelWindow : MonoBehaviour {
                 UISprite sp1 = go.transform.FindChild("Button/1").GetComponent<UISprite>();
                 UISprite sp2 = go.transform.FindChild("Button/2").GetComponent<UISprite>();
                 UISprite sp3 = go.transform.FindChild("Button/3").GetComponent<UISprite>();
-                UISprite sp4 = go.transform.FindChild("Button/boss1").GetComponent<UISprite>();
-                UISprite sp5 = go.transform.FindChild("Button/boss2").GetComponent<UISprite>();
+                UISprite bosssp1 = go.transform.FindChild("Button/boss1").GetComponent<UISprite>();
+                UISprite bosssp2 = go.transform.FindChild("Button/boss2").GetComponent<UISprite>();
                 int star = UILevelData.GetLevelStar(item.Id);
                 if (star == -1)
                 {
@@ -344,18 +344,18 @@ public class UILevelWindow : MonoBehaviour {
                 // BossFlag 0 shows no marker, 1 the first boss sprite, 2 the second.
                 if (item.BossFlag == 0)
                 {
-                    sp4.alpha = 0;
-                    sp5.alpha = 0;
+                    bosssp1.alpha = 0;
+                    bosssp2.alpha = 0;
                 }
                 else if (item.BossFlag == 1)
                 {
-                    sp4.alpha = 1;
-                    sp5.alpha = 0;
+                    bosssp1.alpha = 1;
+                    bosssp2.alpha = 0;
                 }
                 else if (item.BossFlag == 2)
                 {
-                    sp4.alpha = 0;
-                    sp5.alpha = 1;
+                    bosssp1.alpha = 0;
+                    bosssp2.alpha = 1;
                 }
 
             

@@ -30,10 +30,10 @@ public class UIMenuWindow : MonoBehaviour
         m_cameramove = GameObject.Find("MoveParent").GetComponent<MainCameraMove>();
         // A FivePlane left over from an earlier menu visit is destroyed first, so only one holder
         // exists.
-        GameObject cam = GameObject.Find("FivePlane(Clone)");
-        if (cam)
+        GameObject oldfiveplane = GameObject.Find("FivePlane(Clone)");
+        if (oldfiveplane)
         {
-            Destroy(cam);
+            Destroy(oldfiveplane);
         }
         m_fiveplane = AssetManager.Instantiate("Prefab/UI/FivePlane");
 		m_cameramove.StartToMoveP(1);

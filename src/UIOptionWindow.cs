@@ -45,10 +45,8 @@ public class UIOptionWindow : MonoBehaviour
 
     public void ChangeSensitivity()
     {
-        float f = m_slider.value;
-
         // This is saved on every slider change, and again when the window closes.
-        PlayerPrefs.SetFloat("Sensitivity", f);
+        PlayerPrefs.SetFloat("Sensitivity", m_slider.value);
 
     }
 
