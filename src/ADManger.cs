@@ -78,20 +78,27 @@ public class ADManger : MonoBehaviour {
 	void OnLevelWasLoaded()
 	{
 	}
+
+	/// <summary>
+	/// Calls a static method of the game's Java SDK class; the Java bridge exists only on Android.
+	/// </summary>
+	public static void CallSDK(string method)
+	{
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK"))
+			{
+				jc.CallStatic(method);
+			}
+		}
+	}
 	
 	/// <summary>
 	/// Shows the interstitial.
 	/// </summary>
 	public static bool ShowInterstitial()
 	{
-		// The Java bridge exists only on Android.
-		if (Application.platform == RuntimePlatform.Android)
-		{
-			using (AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK"))
-			{
-				jc.CallStatic("onShowInteristitial");
-			}
-		}
+		CallSDK("onShowInteristitial");
 		
 		return true;
 	}
@@ -99,34 +106,16 @@ public class ADManger : MonoBehaviour {
 	
 	public static void Hide()
 	{
-		if (Application.platform == RuntimePlatform.Android)
-		{
-			using (AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK"))
-			{
-				jc.CallStatic("onHideBanner");
-			}
-		}
+		CallSDK("onHideBanner");
 	}
 	public static void Show()
 	{
-		if (Application.platform == RuntimePlatform.Android)
-		{
-			using (AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK"))
-			{
-				jc.CallStatic("onShowBanner");
-			}
-		}
+		CallSDK("onShowBanner");
 	}
 
 	void  OnInterstisialsLoaded()
 	{
-		if (Application.platform == RuntimePlatform.Android)
-		{
-			using (AndroidJavaClass jc = new AndroidJavaClass("com.gamemenu.engine.SDK"))
-			{
-				jc.CallStatic("onShowInteristitial");
-			}
-		}
+		CallSDK("onShowInteristitial");
 	}
 
 	void  OnInterstisialsOpen()

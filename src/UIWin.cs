@@ -39,13 +39,6 @@ public class UIWin
             ui.Closed();
         }
         // Game over is reported to the Android side on every Hide, even when no window was open.
-        // The Java bridge exists only on Android.
-        if (Application.platform == RuntimePlatform.Android)
-        {
-            using (AndroidJavaClass jo = new AndroidJavaClass("com.gamemenu.engine.SDK"))
-            {
-                jo.CallStatic("onGameOver");
-            }
-        }
+        ADManger.CallSDK("onGameOver");
     }
 }
